@@ -1,0 +1,28 @@
+using DG.Tweening;
+using System;
+using UnityEngine;
+/// <summary>
+/// 提供测试的脚本，点击使记录的时间减一天，就可以快速更新，无需修改手机时间
+/// </summary>
+public class DailyBonusExample : MonoBehaviour
+{
+    public int d;
+
+    public void OnOpen()
+    {
+        GameObject t_Daylyobj = Instantiate(Resources.Load("DailyBonusCanvas")) as GameObject;
+    }
+
+    public void OneDayLater()
+    {
+        DateTime time = DateTime.Now;
+        //覆盖掉日期为之前的某一天
+        DateTime latStart;
+        // Each call writes an earlier day-of-year into NowDay and clears HasGotReward, so the next
+        // CheckIsNewDay sees a new day.
+        latStart = time.AddDays(-(d++));
+        PlayerPrefs.SetInt("HasGotReward", 0);
+        PlayerPrefs.SetInt("NowDay", latStart.DayOfYear);
+        Debug.Log("OneDayLater");
+    }
+}

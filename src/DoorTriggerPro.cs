@@ -1,0 +1,44 @@
+using UnityEngine;
+
+public class DoorTriggerPro : MonoBehaviour
+{
+    public string targetLayerName;
+    public bool isOpen;
+    public GameObject outDoor;
+
+    void Start()
+    {
+
+    }
+
+    void Update()
+    {
+
+    }
+
+    private void OnTriggerEnter(Collider other)
+    {
+
+        // isOpen keeps several colliders of one vehicle from replaying the tween.
+        if (other.transform.root.gameObject.layer == LayerMask.NameToLayer(targetLayerName) && !isOpen)
+        {
+            UITween.ShowTween("StationDoor");
+            isOpen = true;
+        }
+    }
+
+    private void OnTriggerExit(Collider collider)
+    {
+        if (collider.transform.root.gameObject.layer == LayerMask.NameToLayer(targetLayerName) && isOpen)
+        {
+            UITween.HideTween("StationDoor");
+            isOpen = false;
+            // The exit door object is hidden once the vehicle leaves.
+            if (outDoor != null)
+            {
+                outDoor.SetActive(false);
+            }
+
+        }
+    }
+}
