@@ -1,6 +1,6 @@
 using System.Collections;
 using UnityEngine.UI;
-using milaTor.Widget;
+using eeGames.Widget;
 using UnityEngine;
 
 /// <summary>

@@ -1,7 +1,7 @@
 using UnityEngine;
 using DG.Tweening;
 using UnityEngine.UI;
-using milaTor;
+using eeGames.Widget;
 
 /// <summary>
 /// Title screen: sound toggles, settings panel and free-mode unlock by purchase or rewarded ad.
@@ -14,7 +14,7 @@ public class Cover : ZallalinComponent
 	public GameObject nomalFreemodeImage;
 	public GameObject noNormalFreemodeImage;
 
-    public RewardWatchAdButton watchadUnlock;
+    public RewardWatchAdButtonItem watchadUnlock;
     public string freeModePrice = "$3.99";
     public string freeModeKey = "FreeModeKey_6";
     void Start()
@@ -128,7 +128,7 @@ public class Cover : ZallalinComponent
         setFreeModeBtn();
     }
 
-    public  void OnClickWatchVideo(RewardWatchAdButton targetButton)
+    public  void OnClickWatchVideo(RewardWatchAdButtonItem targetButton)
     {
         ZallalinSDK.Instance().WatchRewardAd(targetButton);
 

@@ -220,7 +220,7 @@ public class DailyBonusControl : MonoBehaviour
 
                 NotificationCenter.DefaultCenter.PostNotification(this, "FreshCheckState");
 
-                OnGetReward();  //调用 获取返回
+                if (OnGetReward != null) OnGetReward();  //调用 获取返回
             });
         }
         else
@@ -236,7 +236,7 @@ public class DailyBonusControl : MonoBehaviour
 
                 NotificationCenter.DefaultCenter.PostNotification(this, "FreshCheckState");
 
-                OnGetReward();
+                if (OnGetReward != null) OnGetReward();
 
                 UITween.ShowTween("DailyTip");
             });

@@ -1,6 +1,6 @@
 using UnityEngine;
 using System;
-using milaTor.Widget;
+using eeGames.Widget;
 
 public class DailyClick : MonoBehaviour
 {

@@ -90,7 +90,7 @@ public class FlyRewardsDemo : MonoBehaviour {
         GetComponent<FlyRewardControl>().dialogPanel_FlyReward.ShowInfo("You got <color=green>" + pesent + "</color> % Gas.", delegate () {
             //播放动画
             FlyRewards.PlayRewardAnim((int)pesent, oilRewardText, oilRewarAnim, delegate () {
-                CarParkGameRule.single.Addtimepesent(pesent);
+                CarParkGameRule.single.Addtimepesent(pesent / 100);
             });
         }, true, null, null, null);
 

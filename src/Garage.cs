@@ -57,7 +57,7 @@ public class Garage : ZallalinComponent
     public bool removeAdWithPurchaseMoto;
     public bool unlockAllEquipmentWithPurchaseMoto;
 
-    public RewardWatchAdButton upgradeFullBtn;
+    public RewardWatchAdButtonItem upgradeFullBtn;
 
     public float dotFullPositionX = 90f;
     public float maxFullPercentOffset = 0.1f;
@@ -69,7 +69,7 @@ public class Garage : ZallalinComponent
     public GameObject wheelBtn;
     public GameObject upgradeBtn;
     public GameObject carBtn;
-    public RewardWatchAdButton watchadcar;
+    public RewardWatchAdButtonItem watchadcar;
 
     private bool isnowPageLock = true;
     public bool inPaintPanelShow = true;
@@ -289,7 +289,7 @@ public class Garage : ZallalinComponent
         FreashPage();
     }
 
-    void OnClickWatchVideo(RewardWatchAdButton target)
+    void OnClickWatchVideo(RewardWatchAdButtonItem target)
     {
         ZallalinSDK.Instance().WatchRewardAd(target);
     }

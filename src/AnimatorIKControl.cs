@@ -1,0 +1,15 @@
+using UnityEngine;
+
+/// <summary>
+/// The passenger's hold on the bike: weight 1 pins hands and feet to the seat's grips, 0 frees them.
+/// </summary>
+public class AnimatorIKControl : MonoBehaviour
+{
+	public Animator animator;
+	public float ikControlWeight;
+
+	public void SetIkControlWeight(float weight)
+	{
+		ikControlWeight = weight;
+	}
+}
