@@ -855,9 +855,9 @@ public class CarParkGameRule : MonoBehaviour {
                 totalStars = (stars - Main.Sington().GetNowLevelData(Main.Sington().GetUserData().nowlevel).nowStars) * Main.Sington().GetNowLevelData(level).money;
                 Main.Sington().GetNowLevelData(Main.Sington().GetUserData().nowlevel).nowStars = (stars);
             }
-            // This looks up the data for the following level, so a level's data must exist there
-            // or this line fails on the last level.
-            Main.Sington().GetNowLevelData(Main.Sington().GetUserData().nowlevel + 1).isunlcok = true;
+            // Unlocks the following level; the last level has none.
+            if (Main.Sington().GetNowLevelData(Main.Sington().GetUserData().nowlevel + 1) != null)
+                Main.Sington().GetNowLevelData(Main.Sington().GetUserData().nowlevel + 1).isunlcok = true;
 
             uiCtrl.SetWinInfo(totalStars, (int)time * passagerGetOffAward, "x" + addStar + "    x" + Main.Sington().GetNowLevelData(level).money, "x" + ((int)(time)) + "    x" + passagerGetOffAward);
 
@@ -1007,11 +1007,11 @@ public class CarParkGameRule : MonoBehaviour {
     public void OnNextLevel()
     {
 
-        // When there is no next level, the Cover scene is requested, but nowlevel is still
-        // increased and Garage is also requested.
+        // When there is no next level, the Cover scene is loaded and nothing else.
         if (Main.Sington().GetNowLevelData(Main.Sington().GetUserData().nowlevel + 1) == null)
         {
             Loading.LoadScene("Cover");
+            return;
         }
         Main.Sington().GetUserData().nowlevel++;
             Loading.LoadScene("Garage");

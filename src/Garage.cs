@@ -133,6 +133,7 @@ public class Garage : ZallalinComponent
         NotificationCenter.DefaultCenter.AddObserver(this, "ChangeColor");
         NotificationCenter.DefaultCenter.AddObserver(this, "ChangeWheel");
         NotificationCenter.DefaultCenter.AddObserver(this, "ChangeCar");
+        NotificationCenter.DefaultCenter.AddObserver(this, "FreashPage");
 
         buyCarScroller.DragEndEvent += BuyCarDragEnd;
         paintScroller.DragEndEvent += PaintDragEnd;
@@ -296,7 +297,8 @@ public class Garage : ZallalinComponent
 
     public void UnlockNowCarAllEquipment()
     {
-
+        GetNowCar().paint_list.ForEach(item => item.isunlcok = true);
+        GetNowCar().wheel_list.ForEach(item => item.isunlcok = true);
     }
 
     public void Play()

@@ -11,6 +11,10 @@ public class ParkingGetOffArea : MonoBehaviour {
 		}
 	}
 
+	void OnTriggerEnter(Collider other){
+		if(other.CompareTag("Player")) ParkngIn();
+	}
+
 	/// <summary>
 	/// This fires only once; disabling the component makes later calls return early.
 	/// </summary>

@@ -37,6 +37,10 @@ public class ParkingGetOnArea : MonoBehaviour {
 	
 	}
 
+	void OnTriggerEnter(Collider other){
+		if(other.CompareTag("Player")) ParkngIn();
+	}
+
 	public void ParkngIn(){
 		if(!this.enabled){
 			Debug.Log("4444444444");

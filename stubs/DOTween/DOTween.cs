@@ -172,8 +172,6 @@ namespace DG.Tweening
     {
         internal static readonly List<Tween> tweens = new List<Tween>();
 
-        static DOTween() { UnityEngine.EngineLoop.OnReset += () => { foreach (var t in tweens) t.active = false; tweens.Clear(); }; }
-
         internal static T Add<T>(T t) where T : Tween { tweens.Add(t); return t; }
 
         // The only clock of tweens; tweens created during this call wait for the next one.

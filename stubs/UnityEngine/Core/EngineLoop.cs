@@ -46,7 +46,7 @@ namespace UnityEngine
             OnReset?.Invoke();
         }
 
-        internal static IEnumerable<GameObject> SceneObjects() { return world.Where(g => !g.destroyed).ToArray(); }
+        public static IEnumerable<GameObject> SceneObjects() { return world.Where(g => !g.destroyed).ToArray(); }
 
         internal static void Register(GameObject go)
         {
@@ -380,14 +380,13 @@ namespace UnityEngine
                 result = copy;
                 return true;
             }
-            if (type.IsDefined(typeof(SerializableAttribute), false) && !type.Namespace?.StartsWith("System") == true)
+            if (type.IsDefined(typeof(SerializableAttribute), false) && !(type.Namespace ?? "").StartsWith("System"))
             {
                 object copy = System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(type);
                 map[v] = copy;
                 for (Type t = type; t != null && t != typeof(object); t = t.BaseType)
                     foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                         if (!typeof(Delegate).IsAssignableFrom(f.FieldType) && TryCopy(f.GetValue(v), true, map, out object e)) f.SetValue(copy, e);
-                        else if (typeof(Delegate).IsAssignableFrom(f.FieldType) || !f.FieldType.IsValueType) { }
                 result = copy;
                 return true;
             }

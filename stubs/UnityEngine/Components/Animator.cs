@@ -1,0 +1,26 @@
+// Stand-in for Unity's Animator (no animation: records the state played and the parameters set).
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public partial class Animator : Behaviour
+    {
+        public float speed = 1;
+        public string state;
+        Dictionary<string, object> parameters;
+
+        public void Play(string stateName, int layer = -1, float normalizedTime = 0) { state = stateName; }
+        public void CrossFade(string stateName, float transitionDuration, int layer = -1) { state = stateName; }
+        public void SetTrigger(string name) { Set(name, true); }
+        public void ResetTrigger(string name) { Set(name, false); }
+        public void SetBool(string name, bool value) { Set(name, value); }
+        public bool GetBool(string name) { return (bool)Get(name, false); }
+        public void SetFloat(string name, float value) { Set(name, value); }
+        public float GetFloat(string name) { return (float)Get(name, 0f); }
+        public void SetInteger(string name, int value) { Set(name, value); }
+        public int GetInteger(string name) { return (int)Get(name, 0); }
+
+        void Set(string name, object value) { (parameters ??= new Dictionary<string, object>())[name] = value; }
+        object Get(string name, object none) { object v; return parameters != null && parameters.TryGetValue(name, out v) ? v : none; }
+    }
+}

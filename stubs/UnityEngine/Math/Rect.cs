@@ -1,7 +1,0 @@
-// Stand-in for Unity's Rect (math as Unity defines it).
-namespace UnityEngine;
-public partial struct Rect
-{
-    public float x, y, width, height;
-    public Rect(float x, float y, float width, float height) { this.x = x; this.y = y; this.width = width; this.height = height; }
-}
