@@ -6,7 +6,8 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
-using UnityEngine.UI;
+using UnityEngine.EventSystems;
+using Object = UnityEngine.Object;
 
 public static class Host
 {
@@ -81,11 +82,14 @@ public static class Host
             go.SendMessage(words[2], words.Length > 3 ? ParseArg(words[3]) : null);
             return;
         }
-        Toggle toggle = go.GetComponent<Toggle>();
-        Button button = go.GetComponent<Button>();
-        if (toggle != null) toggle.isOn = !toggle.isOn;
-        else if (button != null && button.enabled && button.interactable) button.onClick.Invoke();
-        else if (button == null) throw new InvalidOperationException(words[1] + " has no Button or Toggle");
+        PointerEventData pointer = new PointerEventData();
+        IPointerDownHandler[] downs = go.GetComponents<IPointerDownHandler>();
+        IPointerUpHandler[] ups = go.GetComponents<IPointerUpHandler>();
+        IPointerClickHandler[] clicks = go.GetComponents<IPointerClickHandler>();
+        if (downs.Length + ups.Length + clicks.Length == 0) throw new InvalidOperationException(words[1] + " takes no taps");
+        foreach (IPointerDownHandler h in downs) h.OnPointerDown(pointer);
+        foreach (IPointerUpHandler h in ups) h.OnPointerUp(pointer);
+        foreach (IPointerClickHandler h in clicks) h.OnPointerClick(pointer);
     }
 
     static object ParseArg(string word)

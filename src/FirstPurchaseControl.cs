@@ -89,7 +89,7 @@ public class FirstPurchaseControl : MonoBehaviour
 
     void Start()
     {
-
+        CheckState();
     }
     /// <summary>
     /// Listeners are added on enable and removed on disable, so reopening the panel does not stack

@@ -24,6 +24,7 @@ namespace GameDataEditor
         public float handlAdd;
         public float dustMinSpeed;
         public float dustMaxSpeed;
+        public float sayYahooTargetSpeed;
         public List<GDEItemData> paint_list;
         public List<GDEItemData> wheel_list;
         public GDEItemData nowpaint;

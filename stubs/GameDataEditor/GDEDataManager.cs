@@ -55,7 +55,7 @@ namespace GameDataEditor
 
         object Get(string key, Type type)
         {
-            object obj;
+            object obj = null;
             if (key == null || made.TryGetValue(key, out obj))
                 return obj;
             JsonElement entry;

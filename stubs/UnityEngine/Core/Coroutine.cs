@@ -14,6 +14,7 @@ namespace UnityEngine
         internal bool done;
         object waiting;
         float resumeAt, resumeAtReal;
+        int lastFrame = -1;
         internal IEnumerator Root { get; }
 
         internal Coroutine(MonoBehaviour owner, IEnumerator routine)
@@ -27,6 +28,7 @@ namespace UnityEngine
         {
             get
             {
+                if (Time.frameCount <= lastFrame) return false;
                 if (waiting is Coroutine other) return other.done;
                 return Time.time >= resumeAt && Time.unscaledTime >= resumeAtReal;
             }
@@ -35,6 +37,7 @@ namespace UnityEngine
         internal void Step()
         {
             waiting = null;
+            lastFrame = Time.frameCount;
             while (!done)
             {
                 IEnumerator top = stack.Peek();

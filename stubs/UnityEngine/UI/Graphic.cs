@@ -21,5 +21,6 @@ namespace UnityEngine.UI
         public Sprite sprite;
         float fill = 1;
         public float fillAmount { get { return fill; } set { fill = Mathf.Clamp01(value); } }
+        public void SetNativeSize() { } // placeholder sprites have no pixel size
     }
 }
