@@ -14,7 +14,7 @@ public class Main : MonoBehaviour
     {
         if (sington == null)
         {
-            GameObject go = new GameObject("Main");
+            GameObject go = new GameObject("[Main]");
             DontDestroyOnLoad(go);
             sington = go.AddComponent<Main>();
             GDEDataManager.Init("gde_data");

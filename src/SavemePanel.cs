@@ -71,7 +71,7 @@ public class SavemePanel : ZallalinComponent
 			rule.followCamera.target = bike.transform.FindChild("CameraTarget");
 			if (rule.loadpassager)
 			{
-				Destroy(rule.userCarDriverAnimator.currentPassager.gameObject);
+				DestroyImmediate(rule.userCarDriverAnimator.currentPassager.gameObject);
 				rule.SetPassagerSeatState2();
 			}
 		}

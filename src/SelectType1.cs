@@ -1,17 +1,17 @@
 using UnityEngine;
 
 /// <summary>
-/// Pager: shows page nowPage of its pages and hides the others; maxPage is the page count.
+/// Pager: its pages sit side by side, pageWidth apart, in this object, which slides to show page
+/// nowPage. maxPage is the page count.
 /// </summary>
 public class SelectType1 : MonoBehaviour
 {
-    public GameObject[] pages;
     public int nowPage;
     public int maxPage;
+    public float pageWidth = 800;
 
     void Update()
     {
-        for (int i = 0; i < pages.Length; i++)
-            pages[i].SetActive(i == nowPage);
+        transform.localPosition = new Vector3(-nowPage * pageWidth, 0, 0);
     }
 }

@@ -12,11 +12,19 @@ namespace GameDataEditor
     public static class GDEDataManager
     {
         public static GDEDataDictionary DataDictionary;
+        static JsonElement root;
+
+        // A fresh world gets the data as the file has it.
+        static GDEDataManager()
+        {
+            UnityEngine.EngineLoop.OnReset += () => { if (DataDictionary != null) DataDictionary = new GDEDataDictionary(root); };
+        }
 
         public static bool Init(string dataFileName)
         {
             string path = Path.Combine(AppContext.BaseDirectory, "Resources", dataFileName + ".json");
-            DataDictionary = new GDEDataDictionary(JsonDocument.Parse(File.ReadAllText(path)).RootElement);
+            root = JsonDocument.Parse(File.ReadAllText(path)).RootElement;
+            DataDictionary = new GDEDataDictionary(root);
             return true;
         }
 
