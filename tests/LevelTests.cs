@@ -134,11 +134,11 @@ public class LevelTests
         Host.Run("click NextLevelButton\nwait 0.1");
         Assert.Equal("Garage", Application.loadedLevelName);
         Assert.Equal(2, User().nowlevel);
-        User().nowlevel = 1;
-        Host.Run("scene ingame\nwait 0.2");
+        Play();
+        Main.Sington().GetNowLevelData(1).nowStars = 2;
         Finish();
-        Assert.Equal("0", P("StarBonus.Text.text"));
-        Assert.Equal(5400 + 2 * 50, User().money);
+        Assert.Equal("100", P("StarBonus.Text.text"));
+        Assert.Equal(5000 + 100 + 2 * 50, User().money);
     }
 
     [Fact]

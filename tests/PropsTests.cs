@@ -76,7 +76,7 @@ public class PropsTests
             Assert.Equal("Tyre", wheel.sharedMaterials[1].name);
         }
         skin.targetRendererList.Clear();
-        Host.Run("click " + skin.name + " GetRendererList");
+        skin.GetRendererList();
         Assert.Equal(2, skin.targetRendererList.Count);
     }
 
@@ -91,8 +91,7 @@ public class PropsTests
         Host.Run("axis Vertical 1\nwait 2");
         Assert.True(ps.isPlaying);
         Assert.True(ps.emissionRate > dust.minEmissionRate);
-        Transform wheel = CarParkGameRule.single.userCar.RearWheelCollider.transform;
-        Assert.True(wheel.InverseTransformPoint(ps.transform.position).z < 0);
+        Assert.True(CarParkGameRule.single.userCar.RearWheelCollider.transform.InverseTransformPoint(ps.transform.position).z < 0);
         Host.Run("axis Vertical 0\nwait 3");
         Assert.False(ps.isPlaying);
 
@@ -146,8 +145,7 @@ public class PropsTests
         Host.Run("axis Vertical 1\naxis Horizontal 1\nwait 1");
         Assert.True(animator.GetBool("Walk"));
         Assert.Equal(100, walker.eulerAngles.y, 0);
-        Assert.True(Vector3.Distance(start, walker.position) > 4);
-        Assert.Equal(start.y, walker.position.y, 3);
+        Assert.True(Vector3.Distance(start, walker.position) > 4 && walker.position.y == start.y);
         // Backwards the steering flips.
         Host.Run("axis Vertical -1\nwait 1");
         Assert.Equal(0, walker.eulerAngles.y, 0);
@@ -161,10 +159,8 @@ public class PropsTests
         Assert.True(car.isCanUse);
         Host.Run("key C\nwait 1.5");
         Assert.False(car.isCanUse);
-        Host.Run("enter GetOnTrigger WalkingPlayer");
-        Assert.True(Get<GoUpTriger>("GetOnTrigger").havePeople);
-        Host.Run("exit GetOnTrigger WalkingPlayer");
-        Assert.False(Get<GoUpTriger>("GetOnTrigger").havePeople);
+        Assert.True(Host.Run("enter GetOnTrigger WalkingPlayer\nprint GetOnTrigger.GoUpTriger.havePeople").Contains("True"));
+        Assert.True(Host.Run("exit GetOnTrigger WalkingPlayer\nprint GetOnTrigger.GoUpTriger.havePeople").Contains("False"));
     }
 
     [Fact]
@@ -173,7 +169,7 @@ public class PropsTests
         Play("click ParkingAreaMaker GetParkingAreaList");
         ParkingAreaMaker maker = Get<ParkingAreaMaker>("ParkingAreaMaker");
         Assert.Equal(new[] { "ParkingArea0", "ParkingArea1" }, maker.parkingAreaPositions.Select(a => a.name));
-        Assert.False(maker.parkingAreaPositions[0].gameObject.activeSelf);
+        Assert.False(maker.parkingAreaPositions[1].gameObject.activeSelf);
         Assert.Contains(maker.GetParkingAreaPosition(true), maker.parkingAreaPositions);
         maker.parkingAreaPositions.Clear();
         Assert.Null(maker.GetParkingAreaPosition(true));

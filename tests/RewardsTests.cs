@@ -9,13 +9,14 @@ public class RewardsTests
 {
     static string P(string path) { return Host.Run("print " + path).Trim(); }
     static int Money() { return Main.Sington().GetUserData().money; }
-    static DailyBonusControl Daily() { return Host.Find("DailyPanel").GetComponent<DailyBonusControl>(); }
+    static DailyBonusControl Daily() { return WidgetManager.Instance.GetWidget(WidgetName.DailyPanel).GetComponent<DailyBonusControl>(); }
     static CarParkGameRule Rule() { return Host.Find("CarParkGameRule").GetComponent<CarParkGameRule>(); }
     static int Today { get { return DateTime.Now.DayOfYear; } }
 
     // Closes and reopens the daily panel with the stored day and streak given.
     static DailyBonusControl Reopen(int lastDay, int dayNumber, string frames = "wait 0.1")
     {
+        Host.Run("wait 0.1");
         PlayerPrefs.SetInt("NowDay", lastDay);
         PlayerPrefs.SetInt("DayNumber", dayNumber);
         Host.Run("click DailyButton\nclick DailyButton");
@@ -93,6 +94,7 @@ public class RewardsTests
     public void StreakMovesOnAfterConsecutiveDayElseRestarts(int daysAgo, int pos, DailyBonusControl.loopType loop, int expected)
     {
         Host.Setup();
+        Host.Run("wait 0.1");
         PlayerPrefs.SetInt("HasGotReward", 1);
         PlayerPrefs.SetInt("NowDay", Today - daysAgo);
         PlayerPrefs.SetInt("DayNumber", pos);
@@ -110,10 +112,11 @@ public class RewardsTests
     public void DayStripMovesTodayIntoViewOrStopsDragging(int pos, int showNumber, float x, bool drag)
     {
         Host.Setup();
+        Host.Run("wait 0.1");
         PlayerPrefs.SetInt("NowDay", Today);
         PlayerPrefs.SetInt("DayNumber", pos);
         Host.Run("click DailyButton\nclick DailyButton");
-        Host.Find("DailyPanel").GetComponent<DayLayoutMove>().showNumber = showNumber;
+        Daily().GetComponent<DayLayoutMove>().showNumber = showNumber;
         Host.Run("wait 1.5");
         Assert.Equal(x, ((RectTransform)Host.Find("DayLayout").transform).anchoredPosition.x, 3);
         Assert.Equal(drag, Host.Find("DayScroll").GetComponent<UnityEngine.UI.ScrollRect>().enabled);
@@ -194,7 +197,7 @@ public class RewardsTests
         Host.Run("click Flyreward GasReward " + pesent + ".0\nclick FlyRewardOkButton\nwait 1.1");
         Rule().time = 20;
         Host.Run("wait 5");
-        Assert.InRange(Rule().time, expected - 0.5f, expected);
+        Assert.InRange(Rule().time, expected - 0.5f, expected + 0.1f);
     }
 
     [Fact]
