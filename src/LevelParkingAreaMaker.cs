@@ -21,7 +21,7 @@ public class LevelParkingAreaMaker : MonoBehaviour
 		currentPointIndex = 0;
 		for (int i = 0; i < passagerPointList.Count; i++)
 			passagerPointList[i].SetActive(i == 0);
-		finishPoint.SetActive(passagerPointList.Count == 0);
+		finishPoint.SetActive(false);
 	}
 
 	// After the last area the finish opens.

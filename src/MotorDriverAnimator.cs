@@ -18,7 +18,7 @@ public class MotorDriverAnimator : MonoBehaviour
 
 	void Update()
 	{
-		if (!hasCheered && CarParkGameRule.single != null && CarParkGameRule.single.isWin)
+		if (!hasCheered && CarParkGameRule.single.isWin)
 		{
 			hasCheered = true;
 			driverAnimator.Play("Cheer");

@@ -13,16 +13,15 @@ public class RewardsTests
     static CarParkGameRule Rule() { return Host.Find("CarParkGameRule").GetComponent<CarParkGameRule>(); }
     static int Today { get { return DateTime.Now.DayOfYear; } }
 
-    // Closes and reopens the daily panel with the stored day and streak given.
-    static DailyBonusControl Reopen(int lastDay, int dayNumber, string frames = "wait 0.1")
+    // Closes and reopens the daily panel (its Start not run yet) with today claimed on the stored day and streak given.
+    static DailyBonusControl Reopen(int lastDay, int dayNumber)
     {
         Host.Run("wait 0.1");
+        PlayerPrefs.SetInt("HasGotReward", 1);
         PlayerPrefs.SetInt("NowDay", lastDay);
         PlayerPrefs.SetInt("DayNumber", dayNumber);
         Host.Run("click DailyButton\nclick DailyButton");
-        DailyBonusControl daily = Daily();
-        Host.Run(frames);
-        return daily;
+        return Daily();
     }
 
     static void FreeMode()
@@ -52,7 +51,7 @@ public class RewardsTests
     {
         Host.Setup();
         Reopen(Today - 1, 2);
-        Host.Run("click ClaimButton\nwait 1.1");
+        Host.Run("wait 0.1\nclick ClaimButton\nwait 1.1");
         Assert.Equal(1 + "|0|" + Today, PlayerPrefs.GetInt("HasGotReward") + "|" + PlayerPrefs.GetInt("HasGotADsReward") + "|" + PlayerPrefs.GetInt("NowDay"));
         Assert.Equal(1, Host.Find("Day4").GetComponent<AudioSource>().playCount);
         Assert.Equal("True|True|False|TODAY|True", P("Day3Got.activeSelf") + "|" + P("Day1Got.activeSelf") + "|" + P("Day4Got.activeSelf") + "|" + P("Day4Today.Text.text") + "|" + P("Day4Ad.activeSelf"));
@@ -94,12 +93,7 @@ public class RewardsTests
     public void StreakMovesOnAfterConsecutiveDayElseRestarts(int daysAgo, int pos, DailyBonusControl.loopType loop, int expected)
     {
         Host.Setup();
-        Host.Run("wait 0.1");
-        PlayerPrefs.SetInt("HasGotReward", 1);
-        PlayerPrefs.SetInt("NowDay", Today - daysAgo);
-        PlayerPrefs.SetInt("DayNumber", pos);
-        Host.Run("click DailyButton\nclick DailyButton");
-        Daily().dayLoop = loop;
+        Reopen(Today - daysAgo, pos).dayLoop = loop;
         Host.Run("wait 0.1");
         Assert.Equal(expected, PlayerPrefs.GetInt("DayNumber"));
         Assert.Equal(daysAgo == 0 ? 1 : 0, PlayerPrefs.GetInt("HasGotReward"));
@@ -112,11 +106,7 @@ public class RewardsTests
     public void DayStripMovesTodayIntoViewOrStopsDragging(int pos, int showNumber, float x, bool drag)
     {
         Host.Setup();
-        Host.Run("wait 0.1");
-        PlayerPrefs.SetInt("NowDay", Today);
-        PlayerPrefs.SetInt("DayNumber", pos);
-        Host.Run("click DailyButton\nclick DailyButton");
-        Daily().GetComponent<DayLayoutMove>().showNumber = showNumber;
+        Reopen(Today, pos).GetComponent<DayLayoutMove>().showNumber = showNumber;
         Host.Run("wait 1.5");
         Assert.Equal(x, ((RectTransform)Host.Find("DayLayout").transform).anchoredPosition.x, 3);
         Assert.Equal(drag, Host.Find("DayScroll").GetComponent<UnityEngine.UI.ScrollRect>().enabled);

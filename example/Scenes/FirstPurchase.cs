@@ -109,14 +109,14 @@ public static partial class Scenes
     public static void AddLevelProps(GameObject level)
     {
         Transform t = level.transform;
-        DoorTrigger door = Add<DoorTrigger>(Trigger("DoorTrigger", t));
+        DoorTrigger door = Add<DoorTrigger>(PropTrigger("DoorTrigger", t));
         door.targetLayerName = "Car";
         door.openDoorName = door.closeDoorName = "GateDoor";
         Group("GateDoor", t, false);
-        DoorTrigger door2 = Add<DoorTrigger>(Trigger("DoorTrigger2", t));
+        DoorTrigger door2 = Add<DoorTrigger>(PropTrigger("DoorTrigger2", t));
         door2.targetLayerName = "Car";
         door2.openDoorTweens = door2.closeDoorTweens = new[] { Group("SideDoor", t, false).GetComponent<UITween>() };
-        DoorTriggerPro station = Add<DoorTriggerPro>(Trigger("StationDoorTrigger", t));
+        DoorTriggerPro station = Add<DoorTriggerPro>(PropTrigger("StationDoorTrigger", t));
         station.targetLayerName = "Car";
         station.outDoor = Obj("OutDoor", t);
         Group("StationDoor", t, false);
@@ -152,7 +152,7 @@ public static partial class Scenes
         Add<CharacterController>(walker);
         player.animator = Add<Animator>(walker);
         player.body = Obj("Body", walker.transform).transform;
-        GoUpTriger getOn = Add<GoUpTriger>(Trigger("GetOnTrigger", t));
+        GoUpTriger getOn = Add<GoUpTriger>(PropTrigger("GetOnTrigger", t));
         getOn.car = Obj("Jeep", t);
         Add<VehicleController>(getOn.car);
 
@@ -217,7 +217,7 @@ public static partial class Scenes
         }
     }
 
-    static GameObject Trigger(string name, Transform parent)
+    static GameObject PropTrigger(string name, Transform parent)
     {
         GameObject go = Obj(name, parent);
         Add<BoxCollider>(go).isTrigger = true;
