@@ -1006,7 +1006,7 @@ public class CarParkGameRule : MonoBehaviour {
 
     public void OnNextLevel()
     {
-
+        TimeManager.scale = 1;
         // When there is no next level, the Cover scene is loaded and nothing else.
         if (Main.Sington().GetNowLevelData(Main.Sington().GetUserData().nowlevel + 1) == null)
         {

@@ -134,6 +134,7 @@ public class LevelTests
         Host.Run("click NextLevelButton\nwait 0.1");
         Assert.Equal("Garage", Application.loadedLevelName);
         Assert.Equal(2, User().nowlevel);
+        Assert.Equal(1f, Time.timeScale);
         Play();
         Main.Sington().GetNowLevelData(1).nowStars = 2;
         Finish();

@@ -175,7 +175,9 @@ public static class DOTween
             if (t.target is UnityEngine.Object o && o == null) { t.Kill(); continue; }
             float d = t.indep ? unscaledDeltaTime : deltaTime;
             if (t.delayEl < t.delay) { t.delayEl += d; if (t.delayEl < t.delay) continue; d = t.delayEl - t.delay; }
-            t.Goto(t.pos += d);
+            // As DOTween's safe mode: an error inside a callback is logged, the other tweens go on.
+            try { t.Goto(t.pos += d); }
+            catch (Exception e) { UnityEngine.Debug.LogWarning("DOTween safe mode: " + e.GetType().Name + " in a tween callback: " + e.Message); }
             if (t.completed && t.autoKill) t.Kill();
         }
     }
