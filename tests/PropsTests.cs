@@ -159,8 +159,8 @@ public class PropsTests
         Assert.True(car.isCanUse);
         Host.Run("key C\nwait 1.5");
         Assert.False(car.isCanUse);
-        Assert.True(Host.Run("enter GetOnTrigger WalkingPlayer\nprint GetOnTrigger.GoUpTriger.havePeople").Contains("True"));
-        Assert.True(Host.Run("exit GetOnTrigger WalkingPlayer\nprint GetOnTrigger.GoUpTriger.havePeople").Contains("False"));
+        Assert.Contains("True", Host.Run("enter GetOnTrigger WalkingPlayer\nprint GetOnTrigger.GoUpTriger.havePeople"));
+        Assert.Contains("False", Host.Run("exit GetOnTrigger WalkingPlayer\nprint GetOnTrigger.GoUpTriger.havePeople"));
     }
 
     [Fact]
