@@ -13,7 +13,6 @@ public class MotorDriverAnimator : MonoBehaviour
 	public CurvySpline[] passagerGetOffPath;
 	public Transform passagerTargetTransform;
 	public Animator driverAnimator;
-	public bool wheelSkidAnyway;
 	public bool hasCheered;
 
 	void Update()
@@ -33,7 +32,6 @@ public class MotorDriverAnimator : MonoBehaviour
 	// Skids the wheels whatever the bike's speed, for the finish.
 	public void ToggleWheelSkidAnyway(bool skid)
 	{
-		wheelSkidAnyway = skid;
 		driverAnimator.SetBool("Skid", skid);
 	}
 }

@@ -7,7 +7,7 @@ public class CurvySpline : MonoBehaviour
     public class ControlPoint
     {
         public Transform transform;
-        public Vector3 Position { get { return transform.position; } set { transform.position = value; } }
+        public Vector3 Position { set { transform.position = value; } }
     }
 
     public ControlPoint FirstVisibleControlPoint { get { return new ControlPoint { transform = transform.GetChild(0) }; } }

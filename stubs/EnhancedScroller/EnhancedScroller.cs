@@ -15,7 +15,6 @@ namespace EnhancedUI.EnhancedScroller
     public class EnhancedScrollerCellView : MonoBehaviour
     {
         public int dataIndex;
-        public virtual void RefreshCellView() { }
     }
 
     public class EnhancedScroller : MonoBehaviour
@@ -55,10 +54,8 @@ namespace EnhancedUI.EnhancedScroller
             ReloadData();
         }
 
-        public void RefreshActive()
-        {
-            foreach (EnhancedScrollerCellView v in activeCellViews) v.RefreshCellView();
-        }
+        // The game's cells draw nothing of their own: nothing to refresh.
+        public void RefreshActive() { }
 
         // A drag released with data index i in the middle (host: `click <scroller> DragTo i`).
         public void DragTo(int dataIndex)

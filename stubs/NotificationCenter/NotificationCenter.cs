@@ -31,17 +31,12 @@ public class NotificationCenter
             observers[name].Add(observer);
     }
 
-    public void RemoveObserver(Component observer, string name)
-    {
-        if (observers.ContainsKey(name))
-            observers[name].Remove(observer);
-    }
-
     public void PostNotification(Component sender, string name)
     {
         PostNotification(sender, name, null);
     }
 
+    // No observer reads the data.
     public void PostNotification(Component sender, string name, Hashtable data)
     {
         List<Component> list;
@@ -49,7 +44,7 @@ public class NotificationCenter
             return;
         // Destroyed observers are dropped; an observer added while delivering gets the next notice.
         list.RemoveAll(o => o == null);
-        Notification note = new Notification(sender, name, data);
+        Notification note = new Notification(sender);
         foreach (Component o in list.ToArray())
             if (o != null)
                 o.SendMessage(name, note);
@@ -58,14 +53,10 @@ public class NotificationCenter
     public class Notification
     {
         public Component sender;
-        public string name;
-        public Hashtable data;
 
-        public Notification(Component sender, string name, Hashtable data)
+        public Notification(Component sender)
         {
             this.sender = sender;
-            this.name = name;
-            this.data = data;
         }
     }
 }

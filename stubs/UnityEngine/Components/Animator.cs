@@ -8,19 +8,13 @@ namespace UnityEngine
         public float speed = 1;
         public string state;
         Dictionary<string, object> parameters;
-        float[] layerWeights = { 1, 0, 0, 0 };
 
         public void Play(string stateName, int layer = -1, float normalizedTime = 0) { state = stateName; }
-        public void CrossFade(string stateName, float transitionDuration, int layer = -1) { state = stateName; }
+        public void CrossFade(string stateName, float transitionDuration) { state = stateName; }
         public void SetTrigger(string name) { Set(name, true); }
         public void SetBool(string name, bool value) { Set(name, value); }
         public bool GetBool(string name) { return (bool)Get(name, false); }
-        public void SetFloat(string name, float value) { Set(name, value); }
-        public float GetFloat(string name) { return (float)Get(name, 0f); }
-        public void SetInteger(string name, int value) { Set(name, value); }
-        public int GetInteger(string name) { return (int)Get(name, 0); }
-        public void SetLayerWeight(int layerIndex, float weight) { layerWeights[layerIndex] = weight; }
-        public float GetLayerWeight(int layerIndex) { return layerWeights[layerIndex]; }
+        public void SetLayerWeight(int layerIndex, float weight) { }
 
         void Set(string name, object value) { (parameters ??= new Dictionary<string, object>())[name] = value; }
         object Get(string name, object none) { object v; return parameters != null && parameters.TryGetValue(name, out v) ? v : none; }

@@ -4,12 +4,9 @@ namespace UnityEngine
     public partial class AudioSource : Behaviour
     {
         public AudioClip clip;
-        public float volume = 1;
-        public bool loop, playOnAwake = true, isPlaying;
+        public bool loop, playOnAwake = true;
         public int playCount;
-        public void Play() { isPlaying = true; playCount++; }
-        public void PlayOneShot(AudioClip clip, float volumeScale = 1) { playCount++; }
-        public void Stop() { isPlaying = false; }
+        public void Play() { playCount++; }
     }
 
     public partial class ParticleSystem : Component

@@ -19,7 +19,6 @@ namespace UnityEngine
         public Material material
         {
             get { if (!instanced) { instanced = true; sharedMaterial = new Material(sharedMaterial); } return mats[0]; }
-            set { instanced = true; sharedMaterial = value; }
         }
     }
 

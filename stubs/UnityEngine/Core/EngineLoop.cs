@@ -327,7 +327,6 @@ namespace UnityEngine
             go.transform.localPosition = src.transform.localPosition;
             go.transform.localRotation = src.transform.localRotation;
             go.transform.localScale = src.transform.localScale;
-            if (src.transform is RectTransform r) ((RectTransform)go.transform).sizeDelta = r.sizeDelta;
             foreach (Component c in src.components)
             {
                 if (c is Transform || c.destroyed) continue;

@@ -6,7 +6,6 @@ using System.Reflection;
 namespace UnityEngine.Events
 {
     public delegate void UnityAction();
-    public delegate void UnityAction<T0>(T0 arg0);
 
     // A listener stored with the event (set up in the editor in Unity): copied by Instantiate.
     [Serializable]
@@ -26,8 +25,6 @@ namespace UnityEngine.Events
         {
             persistentCalls.Add(new PersistentCall { target = target, methodName = methodName, args = args });
         }
-
-        public int GetPersistentEventCount() { return persistentCalls.Count; }
 
         protected void InvokePersistent(object[] eventArgs)
         {
@@ -56,7 +53,6 @@ namespace UnityEngine.Events
         UnityAction calls;
         public void AddListener(UnityAction call) { calls += call; }
         public void RemoveListener(UnityAction call) { calls -= call; }
-        public void RemoveAllListeners() { calls = null; }
         public void Invoke()
         {
             InvokePersistent(new object[0]);
@@ -67,14 +63,6 @@ namespace UnityEngine.Events
     [Serializable]
     public class UnityEvent<T0> : UnityEventBase
     {
-        UnityAction<T0> calls;
-        public void AddListener(UnityAction<T0> call) { calls += call; }
-        public void RemoveListener(UnityAction<T0> call) { calls -= call; }
-        public void RemoveAllListeners() { calls = null; }
-        public void Invoke(T0 arg0)
-        {
-            InvokePersistent(new object[] { arg0 });
-            calls?.Invoke(arg0);
-        }
+        public void Invoke(T0 arg0) { InvokePersistent(new object[] { arg0 }); }
     }
 }

@@ -39,7 +39,6 @@ public partial struct Quaternion
             }
             return new Vector3(Mathf.Repeat(ex, 360f), Mathf.Repeat(ey, 360f), Mathf.Repeat(ez, 360f));
         }
-        set { this = Euler(value); }
     }
 
     public static Quaternion Inverse(Quaternion q) => new Quaternion(-q.x, -q.y, -q.z, q.w);
@@ -108,9 +107,6 @@ public partial struct Quaternion
         Vector3 qv = new Vector3(q.x, q.y, q.z), t = 2f * Vector3.Cross(qv, v);
         return v + q.w * t + Vector3.Cross(qv, t);
     }
-
-    public static bool operator ==(Quaternion a, Quaternion b) => Dot(a, b) > 0.999999f;
-    public static bool operator !=(Quaternion a, Quaternion b) => !(a == b);
 
     public override bool Equals(object o) => o is Quaternion q && x == q.x && y == q.y && z == q.z && w == q.w;
     public override int GetHashCode() => HashCode.Combine(x, y, z, w);

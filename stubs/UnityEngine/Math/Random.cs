@@ -6,7 +6,6 @@ public static partial class Random
     static System.Random rng = new System.Random();
 
     public static void InitState(int seed) { rng = new System.Random(seed); }
-    public static float value => (float)rng.NextDouble();
     // Float range: both ends included, as in Unity.
     public static float Range(float min, float max) => min + (max - min) * (float)(rng.Next(int.MaxValue) / (double)(int.MaxValue - 1));
     // Int range: max excluded; an empty range gives min.

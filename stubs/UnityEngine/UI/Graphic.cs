@@ -6,14 +6,12 @@ namespace UnityEngine.UI
     public partial class Graphic : UIBehaviour
     {
         public Color color = Color.white;
-        public bool raycastTarget = true;
         public RectTransform rectTransform { get { return transform as RectTransform; } }
     }
 
     public partial class Text : Graphic
     {
         public string text = "";
-        public int fontSize = 14;
     }
 
     public partial class Image : Graphic

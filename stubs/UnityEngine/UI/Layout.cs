@@ -1,4 +1,4 @@
-// Stand-in for Unity's ScrollRect, LayoutGroup/HorizontalLayoutGroup, RectOffset and CanvasGroup (no layout pass: the scene places children).
+// Stand-in for Unity's ScrollRect, LayoutGroup/HorizontalLayoutGroup and RectOffset (no layout pass: the scene places children).
 using System;
 using UnityEngine.EventSystems;
 
@@ -7,8 +7,6 @@ namespace UnityEngine.UI
     public partial class ScrollRect : UIBehaviour
     {
         public RectTransform content;
-        public bool horizontal = true, vertical = true;
-        public float horizontalNormalizedPosition, verticalNormalizedPosition;
     }
 
     public abstract partial class LayoutGroup : UIBehaviour
@@ -16,10 +14,7 @@ namespace UnityEngine.UI
         public RectOffset padding = new RectOffset();
     }
 
-    public partial class HorizontalLayoutGroup : LayoutGroup
-    {
-        public float spacing;
-    }
+    public partial class HorizontalLayoutGroup : LayoutGroup { }
 }
 
 namespace UnityEngine
@@ -27,14 +22,6 @@ namespace UnityEngine
     [Serializable]
     public partial class RectOffset
     {
-        public int left, right, top, bottom;
-        public RectOffset() { }
-        public RectOffset(int left, int right, int top, int bottom) { this.left = left; this.right = right; this.top = top; this.bottom = bottom; }
-    }
-
-    public partial class CanvasGroup : Behaviour
-    {
-        public float alpha = 1;
-        public bool interactable = true, blocksRaycasts = true;
+        public int left;
     }
 }

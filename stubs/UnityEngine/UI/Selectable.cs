@@ -1,38 +1,22 @@
-// Stand-in for Unity's UnityEngine.UI Selectable, Button, Toggle and Slider; a tap arrives as OnPointerClick.
+// Stand-in for Unity's UnityEngine.UI Button, Toggle and Slider; a tap arrives as OnPointerClick.
 using System;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI
 {
-    public partial class Selectable : UIBehaviour
-    {
-        public bool interactable = true;
-
-        // As Unity: off when a CanvasGroup above (or on) it is not interactable.
-        public bool IsInteractable()
-        {
-            for (Transform t = transform; t != null; t = t.parent)
-            {
-                CanvasGroup g = t.GetComponent<CanvasGroup>();
-                if (g != null && !g.interactable) return false;
-            }
-            return interactable;
-        }
-    }
-
-    public partial class Button : Selectable, IPointerClickHandler
+    public partial class Button : UIBehaviour, IPointerClickHandler
     {
         [Serializable] public class ButtonClickedEvent : UnityEvent { }
         public ButtonClickedEvent onClick = new ButtonClickedEvent();
 
         public void OnPointerClick(PointerEventData eventData)
         {
-            if (IsActive() && IsInteractable()) onClick.Invoke();
+            if (IsActive()) onClick.Invoke();
         }
     }
 
-    public partial class Toggle : Selectable, IPointerClickHandler
+    public partial class Toggle : UIBehaviour, IPointerClickHandler
     {
         [Serializable] public class ToggleEvent : UnityEvent<bool> { }
         public ToggleEvent onValueChanged = new ToggleEvent();
@@ -45,20 +29,14 @@ namespace UnityEngine.UI
 
         public void OnPointerClick(PointerEventData eventData)
         {
-            if (IsActive() && IsInteractable()) isOn = !isOn;
+            if (IsActive()) isOn = !isOn;
         }
     }
 
-    public partial class Slider : Selectable
+    public partial class Slider : UIBehaviour
     {
-        [Serializable] public class SliderEvent : UnityEvent<float> { }
-        public SliderEvent onValueChanged = new SliderEvent();
-        public float minValue = 0, maxValue = 1;
         float val;
-        public float value
-        {
-            get { return val; }
-            set { float v = Mathf.Clamp(value, minValue, maxValue); if (v == val) return; val = v; onValueChanged.Invoke(v); }
-        }
+        // Clamped to Unity's default range, 0 to 1.
+        public float value { get { return val; } set { val = Mathf.Clamp01(value); } }
     }
 }
