@@ -6,8 +6,8 @@ using GameDataEditor;
 using System.Collections.Generic;
 
 /// <summary>
-/// Tip widget for the first-purchase bundle. Hiding it or finishing its item animation both call
-/// GetReward.
+/// Tip widget for the first-purchase bundle. Hiding it, which finishing its item animation also
+/// does, calls GetReward.
 /// </summary>
 public class FirstPurchaseTipW : ItemsTipW
 {
@@ -42,7 +42,6 @@ public class FirstPurchaseTipW : ItemsTipW
     }
     protected override void PlayItemAnimFinish()
     {
-        GetReward();
         base.PlayItemAnimFinish();
 
     }

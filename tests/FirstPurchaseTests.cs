@@ -117,6 +117,19 @@ public class FirstPurchaseTests
     }
 
     [Fact]
+    public void FirstRewardNeedsAPurchaseAndItsAnimationPaysOnce()
+    {
+        Open();
+        int money = Money;
+        Unibiller.onPurchaseCompleteEvent(new PurchaseEvent("FirstPurchase_Car"));
+        Host.Run("wait 1.5");
+        Assert.Null(Open(WidgetName.FirstPurchaseTipPanel));
+        Host.Run("click FirstPurchaseSingleton GetFirstPurchaseReward\nwait 0.6\nclick FirstPurchaseTipPanel PlayItemAnim\nwait 1.5");
+        Assert.Null(Open(WidgetName.FirstPurchaseTipPanel));
+        Assert.Equal(money + 100000, Money);
+    }
+
+    [Fact]
     public void OutletTipClosedEarlyRaisesOnHideOnce()
     {
         Open(3, "click FirstPurchaseButton\nwait 0.1");
