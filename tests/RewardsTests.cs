@@ -70,7 +70,8 @@ public class RewardsTests
     public void WatchedAdGivesExtraRewardAndShowsTipElseNoAdWindow()
     {
         Host.Setup();
-        Host.Run("wait 0.1\nclick ClaimButton\nwait 1.2\nclick DailyAdButton\nwait 2.2");
+        string output = Host.Run("wait 0.1\nclick ClaimButton\nwait 1.2\nclick DailyAdButton\nwait 2.2");
+        Assert.DoesNotContain("NullReferenceException", output);
         Assert.Equal(7000, Money());
         Assert.Equal(1, PlayerPrefs.GetInt("HasGotADsReward"));
         Assert.True(Host.Find("DailyTip").activeSelf);
@@ -134,7 +135,7 @@ public class RewardsTests
         Host.Run("wait 5");
         float fill = Rule().time / Rule().MaxTime, front = Host.Find("OilFill1").GetComponent<UnityEngine.UI.Image>().fillAmount;
         Assert.InRange(front, fill, fill + 0.02f);
-        Assert.True(Host.Find("OilFill2").GetComponent<UnityEngine.UI.Image>().fillAmount > front);
+        Assert.InRange(Host.Find("OilFill2").GetComponent<UnityEngine.UI.Image>().fillAmount, front + 0.005f, 0.99f);
         Host.Setup();
         Host.Run("scene ingame\nwait 1");
         Assert.False(Host.Find("Flyreward").activeSelf);
@@ -194,7 +195,7 @@ public class RewardsTests
     public void QuitFreeModeClosesPauseThenPaysWin()
     {
         FreeMode();
-        Host.Run("click PauseButton\nwait 1\nclick CarParkGameRule QuitFreeMode\nwait 0.9");
+        Host.Run("click PauseButton\nwait 1\nclick QuitFreeModeButton\nwait 0.9");
         Assert.False(Host.Find("win").activeSelf);
         Host.Run("wait 0.2");
         Assert.False(Host.Find("Pause").activeSelf);
@@ -207,7 +208,7 @@ public class RewardsTests
     public void WinRewardsCountUpThenClose()
     {
         FreeMode();
-        Host.Run("click CarParkGameRule QuitFreeMode\nwait 1\nclick WinRewards CoinReward 500");
+        Host.Run("click QuitFreeModeButton\nwait 1\nclick WinCoinsButton");
         Assert.Equal(20500, Money());
         Host.Run("click WinBonusButton\nwait 2.2");
         Assert.Equal(22500, Money());
@@ -216,7 +217,7 @@ public class RewardsTests
         Assert.Equal(0, Time.timeScale);
 
         FreeMode();
-        Host.Run("click CarParkGameRule QuitFreeMode\nwait 1\nclick WinDoubleButton\nwait 1.2");
+        Host.Run("click QuitFreeModeButton\nwait 1\nclick WinDoubleButton\nwait 1.2");
         Assert.Equal(35000, Money());
         Assert.Equal("30000|30000", P("TimeBonus.Text.text") + "|" + P("TotalBonus.Text.text"));
         Assert.False(Host.Find("WinRewards").activeSelf);

@@ -69,6 +69,7 @@ public static partial class Scenes
         Transform free = Group("FreeModeUi", canvas, false).transform;
         ui.OilFill1 = Add<Image>(Obj("OilFill1", free));
         ui.OilFill2 = Add<Image>(Obj("OilFill2", free));
+        Btn("QuitFreeModeButton", free, rule, "QuitFreeMode");
         Group("EndDoor", canvas, false);
 
         ui.pause = Group("Pause", canvas, false);

@@ -36,6 +36,7 @@ public static partial class Scenes
             item.hasGotRewardShow = Obj(day + "Got", item.transform);
             item.nomalRewardAnim = Add<GetRewardAnim>(Obj(day + "Anim", item.transform));
             item.nomalRewardAnim.gameObject.SetActive(false);
+            item.sound = Resources.Load<AudioClip>("Sounds/GetReward");
             item.todayReward = new UnityEngine.Events.UnityEvent();
             item.todayReward.AddPersistentListener(rewards, "CoinReward", 1000 * (i + 1));
             item.watchADsReward = new UnityEngine.Events.UnityEvent();
@@ -132,7 +133,7 @@ public static partial class Scenes
         return anim;
     }
 
-    // The win panel's WinRewards: counts the win's time bonus and total up; ads double the bonus or add 2000.
+    // The win panel's WinRewards: counts the win's time bonus and total up; ads double the bonus, add 2000 or give 500.
     public static void AddWinRewards(GameObject winPanel)
     {
         Text[] texts = winPanel.GetComponentsInChildren<Text>(true);
@@ -144,5 +145,6 @@ public static partial class Scenes
         r.MoneyImage = Group("WinMoneyImage", r.transform, false);
         AdReward("WinDoubleButton", r, "CoinRewardWithAnim", 1f);
         AdReward("WinBonusButton", r, "CoinRewardWithCountAnim", 2000);
+        AdReward("WinCoinsButton", r, "CoinReward", 500);
     }
 }
