@@ -238,6 +238,16 @@ public class GarageTests
         Assert.Equal(0, PlayerPrefs.GetInt("ShowGarageTip1"));
         Host.Run("scene Cover\nscene Garage");
         Assert.Equal(0, WidgetManager.Instance.nowStackSize);
+        Host.Run("wait 3\nscene Cover\nscene Garage\nwait 1.1");
+        Assert.NotNull(Host.Find("Garege_Tip1"));
+        Host.Run("scene Cover\nscene Garage\nwait 1.1");
+        Assert.Null(Host.Find("Garege_Tip1"));
+        Assert.Equal(1, PlayerPrefs.GetInt("ShowGarageTip1"));
+
+        Host.Setup();
+        PlayerPrefs.SetInt("RatemePlayedLevels", 2);
+        Host.Run("scene Garage\nwait 1.1");
+        Assert.Null(Host.Find("Garege_Tip1"));
     }
 
     [Fact]

@@ -66,6 +66,7 @@ public class LevelTests
         Assert.Null(Active("BestStar1"));
         Assert.NotNull(Active("BestStar2"));
         Assert.Equal("80", P("SpeedText.Text.text"));
+        Assert.InRange(Vector3.Distance(Rule().followCamera.transform.position, Rule().followCamera.target.position), 5, 12);
         Rule().userCar.controlByOther = true;
         float time = Rule().time;
         Host.Run("wait 1");
@@ -111,6 +112,7 @@ public class LevelTests
         Assert.Equal("1/2", P("GoodText.Text.text"));
         Assert.NotNull(Active("PickUpArea2"));
         Visit("PickUpArea2", 3);
+        Assert.Same(Rule().userCarDriverAnimator.passagerGetOnPath[1], Rule().userCarDriverAnimator.currentPassager.getOnPath);
         Assert.Null(Active("Finish"));
         Visit("DropOffArea2", 3);
         Assert.Equal("2/2", P("GoodText.Text.text"));
@@ -131,6 +133,9 @@ public class LevelTests
         Assert.True(Main.Sington().GetNowLevelData(2).isunlcok);
         Assert.Equal(1, WelbeVel.Rateme.RatemeLevelHandler.PlayedLevelCount());
         Assert.NotNull(Active("winOverButton"));
+        float angle = Rule().followCameraRotation.currentAngleOffset;
+        Host.Run("wait 1");
+        Assert.InRange(Rule().followCameraRotation.currentAngleOffset - angle, 44, 46);
         Host.Run("click NextLevelButton\nwait 0.1");
         Assert.Equal("Garage", Application.loadedLevelName);
         Assert.Equal(2, User().nowlevel);
@@ -195,6 +200,7 @@ public class LevelTests
         Visit("OutSideTriger", 3.5f);
         Assert.Equal("You crashed!", P("FailText.Text.text"));
         Assert.False(Rule().userCar.gameObject.activeSelf);
+        Assert.NotNull(Host.Find("fireExplosionBase"));
         Assert.NotNull(Active("Saveme"));
         Host.Run("click PayButton\nwait 1");
         Assert.True(Rule().userCar.gameObject.activeSelf);
@@ -221,6 +227,11 @@ public class LevelTests
         Assert.Equal("Garage", Application.loadedLevelName);
         Play(commands: "click PauseButton\nclick MenuButton\nwait 0.1");
         Assert.Equal("Cover", Application.loadedLevelName);
+        Play();
+        CarParkGameRule first = Rule();
+        Host.Run("click PauseButton\nclick ResetButton\nwait 0.1");
+        Assert.NotSame(first, Rule());
+        Assert.Equal("ingame", Application.loadedLevelName);
     }
 
     [Fact]
