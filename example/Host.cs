@@ -1,11 +1,13 @@
 // The host's commands (see README): scene, click, key, axis, enter/exit, wait and print. Each frame is 1/30 s.
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
+using UnityEngine.Events;
 using UnityEngine.EventSystems;
 using Object = UnityEngine.Object;
 
@@ -79,7 +81,7 @@ public static class Host
         if (!go.activeInHierarchy) throw new InvalidOperationException(words[1] + " is not active");
         if (words.Length > 2)
         {
-            go.SendMessage(words[2], words.Length > 3 ? ParseArg(words[3]) : null);
+            CallReachable(go, words[2], words.Length > 3 ? ParseArg(words[3]) : null);
             return;
         }
         PointerEventData pointer = new PointerEventData();
@@ -92,6 +94,55 @@ public static class Host
         foreach (IPointerClickHandler h in clicks) h.OnPointerClick(pointer);
     }
 
+    const BindingFlags Declared = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.DeclaredOnly;
+
+    /// <summary>Calls METHOD on GO only where a user or the editor could: a call that a UI event of the
+    /// loaded scene is wired to make on GO (with the event's own arguments, or ARG as the event's value),
+    /// a gesture that a stand-in takes from the user, or an editor helper marked [ContextMenu].</summary>
+    static void CallReachable(GameObject go, string method, object arg)
+    {
+        PersistentCall call = EngineLoop.SceneObjects().SelectMany(g => g.GetComponents<UIBehaviour>())
+            .SelectMany(UiEvents).SelectMany(e => e.persistentCalls)
+            .FirstOrDefault(c => c.target is Component t && t && t.gameObject == go && c.methodName == method);
+        if (call != null)
+        {
+            Invoke(call.target, method, call.args != null && call.args.Length > 0 ? call.args : arg != null ? new[] { arg } : new object[0]);
+            return;
+        }
+        foreach (Component c in go.GetComponents<Component>())
+        {
+            MethodInfo m = Methods(c.GetType()).FirstOrDefault(k => k.Name == method
+                && (k.IsDefined(typeof(ContextMenu)) || Gestures.Contains(k.DeclaringType.Name + "." + method)));
+            if (m != null)
+            {
+                Invoke(c, method, m.GetParameters().Length == 1 ? new[] { arg } : new object[0]);
+                return;
+            }
+        }
+        throw new InvalidOperationException("no UI event, gesture or editor menu of the scene calls " + method + " on " + go.name);
+    }
+
+    // The stand-ins' methods that play a user's gesture.
+    static readonly string[] Gestures = { "EnhancedScroller.DragTo" };
+
+    static IEnumerable<UnityEventBase> UiEvents(UIBehaviour ui)
+    {
+        return Fields(ui.GetType()).Select(f => f.GetValue(ui)).OfType<UnityEventBase>();
+    }
+
+    static IEnumerable<FieldInfo> Fields(Type t) { return t == null ? new FieldInfo[0] : t.GetFields(Declared).Concat(Fields(t.BaseType)); }
+
+    static IEnumerable<MethodInfo> Methods(Type t) { return t == null ? new MethodInfo[0] : t.GetMethods(Declared).Concat(Methods(t.BaseType)); }
+
+    static void Invoke(object target, string method, object[] args)
+    {
+        MethodInfo m = Methods(target.GetType()).First(k => k.Name == method && k.GetParameters().Length == args.Length);
+        ParameterInfo[] ps = m.GetParameters();
+        object result = m.Invoke(target, args.Select((a, i) => a == null || ps[i].ParameterType.IsInstanceOfType(a) ? a
+            : Convert.ChangeType(a, ps[i].ParameterType, CultureInfo.InvariantCulture)).ToArray());
+        if (result is IEnumerator routine && target is MonoBehaviour mb) mb.StartCoroutine(routine);
+    }
+
     static object ParseArg(string word)
     {
         if (int.TryParse(word, NumberStyles.Integer, CultureInfo.InvariantCulture, out int i)) return i;
@@ -101,7 +152,7 @@ public static class Host
     }
 
     /// <summary>PATH starts at a GameObject's name or a type's name and follows fields, properties,
-    /// components by type name, list indices and parameterless methods.</summary>
+    /// components by type name, list indices and parameterless methods that return a value.</summary>
     public static object Resolve(string path)
     {
         string[] parts = path.Split('.');
@@ -134,6 +185,7 @@ public static class Host
             PropertyInfo p = t.GetProperty(name, all);
             if (p != null) return p.GetValue(p.GetGetMethod(true).IsStatic ? null : target);
             MethodInfo m = t.GetMethods(all).FirstOrDefault(k => k.Name == name && k.GetParameters().Length == 0);
+            if (m != null && m.ReturnType == typeof(void)) throw new InvalidOperationException(name + " returns no value: print calls no void method");
             if (m != null) return m.Invoke(m.IsStatic ? null : target, null);
         }
         throw new MissingMemberException(type.Name + " has no member or component '" + name + "'");

@@ -644,6 +644,7 @@ public class CarParkGameRule : MonoBehaviour {
     void SetUserControlState(bool controlFlag)
     {
         userCar.canControl = controlFlag;
+        userCar.controlByOther = !controlFlag;
     }
 
     void MotorBikeGetOffAreaPark(NotificationCenter.Notification note)

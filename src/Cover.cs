@@ -73,6 +73,7 @@ public class Cover : ZallalinComponent
 
 	public void OnCloseSetting()
 	{
+		isSettingOpen = false;
 		UITween.HideTween ("Setting");
 	}
 	

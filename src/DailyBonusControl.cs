@@ -68,6 +68,8 @@ public class DailyBonusControl : MonoBehaviour
         //如果日期发生了变化
         if (DateTime.Now.DayOfYear != today)
         {
+            // Stamping today counts the new day once, however often the panel opens before a claim.
+            PlayerPrefs.SetInt(NowDay, DateTime.Now.DayOfYear);
             //把各种标志变量复原
             PlayerPrefs.SetInt(HasGotReward, 0);
             PlayerPrefs.SetInt(HasGotADsReward, 0);
@@ -198,7 +200,7 @@ public class DailyBonusControl : MonoBehaviour
     }
 
     /// <summary>
-    /// Reads the day from DayNumber, so CheckIsNewDay must have run first. The flags and NowDay are
+    /// Reads the day from DayNumber, so CheckIsNewDay must have run first. The claim flags are
     /// written only in the item's callback after its animation, while FreshRedPointSymbol is posted
     /// at once.
     /// </summary>

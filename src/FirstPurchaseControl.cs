@@ -99,6 +99,7 @@ public class FirstPurchaseControl : MonoBehaviour
     {
         leftButton.onClick.AddListener(OnLeft);
         rightButton.onClick.AddListener(OnRight);
+        FreshStepButton();
     }
 
     void OnDisable()

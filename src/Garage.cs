@@ -273,15 +273,17 @@ public class Garage : ZallalinComponent
 
     public override void BuySucceeded()
     {
-        // A successful purchase raises the level with no cap check here.
-        cars[nowCar].nowLevel++;
+        // A successful purchase raises the level, capped at 5 like the other upgrades.
+        if (cars[nowCar].nowLevel < 5)
+            cars[nowCar].nowLevel++;
         FreashPage();
         MasterAudio.PlaySound("Buy");
     }
 
     void SuccessFullyUpgradeCars()
     {
-        GetNowCar().nowLevel++;
+        if (GetNowCar().nowLevel < 5)
+            GetNowCar().nowLevel++;
         // The sound plays only once the level reaches the cap of 5.
         if (GetNowCar().nowLevel >= 5)
         {
@@ -303,6 +305,12 @@ public class Garage : ZallalinComponent
 
     public void Play()
     {
+        // A locked bike can't be played: its unlock buttons shake instead.
+        if (!GetNowCar().isunlcok)
+        {
+            ShakeBoatUnlockButtons(null);
+            return;
+        }
         Main.Sington().GetUserData().nowcar = GetNowCar().Key;
         CheckItemUnlock(GetNowCar());
         NotificationCenter.DefaultCenter.PostNotification(this, "FreashPartyBusSurface");

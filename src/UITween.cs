@@ -18,11 +18,6 @@ public class UITween : MonoBehaviour
     Vector3 showScale;
     bool ready;
 
-    static UITween()
-    {
-        EngineLoop.OnReset += all.Clear;
-    }
-
     void Awake()
     {
         Init();
@@ -91,7 +86,13 @@ public class UITween : MonoBehaviour
     static List<UITween> Named(string name)
     {
         List<UITween> list = new List<UITween>(all);
-        list.AddRange(FindObjectsOfType<UITween>());
+        foreach (UITween t in FindObjectsOfType<UITween>())
+        {
+            if (!list.Contains(t))
+            {
+                list.Add(t);
+            }
+        }
         return list.FindAll(t => t != null && t.tweenName == name);
     }
 

@@ -31,11 +31,15 @@ public class CoverTests
         Assert.False(Host.Find("Setting").activeSelf);
         Host.Run("click SettingButton\nwait 1");
         Assert.True(Host.Find("Setting").activeSelf);
+        // A shown group is found once by its name, so one tap tweens it once.
+        Assert.Single((System.Collections.IList)typeof(UITween).GetMethod("Named", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).Invoke(null, new object[] { "Setting" }));
         Host.Run("click SettingButton\nwait 1");
         Assert.False(Host.Find("Setting").activeSelf);
         Host.Run("click SettingButton\nwait 1\nclick CloseSettingButton\nwait 1");
         Assert.Equal("False", P("Setting.UITween.isShow"));
         Assert.False(Host.Find("Setting").activeSelf);
+        Host.Run("click SettingButton\nwait 1");
+        Assert.True(Host.Find("Setting").activeSelf);
     }
 
     [Fact]

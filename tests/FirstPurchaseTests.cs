@@ -43,14 +43,17 @@ public class FirstPurchaseTests
         Host.Run("wait 0.5\nclick GarageTipButton\nwait 0.1");
         Assert.NotNull(Open(WidgetName.FirstPurchasePanel));
         Assert.Null(Host.Find("Garege_Tip1"));
-        Host.Run("click TopBar OnFirstPuechaseClick\nwait 0.1");
+        Get<TopBarW>("TopBar").OnFirstPuechaseClick();
+        Host.Run("wait 0.1");
         Assert.Null(Open(WidgetName.FirstPurchasePanel));
     }
 
     [Fact]
     public void ArrowsPageWithinBoundsAndColour()
     {
-        Open(3, "click FirstPurchaseButton\nwait 0.1\nclick LeftArrow\nclick RightArrow\nclick RightArrow\nclick RightArrow\nwait 0.1");
+        Open(3, "click FirstPurchaseButton\nwait 0.1");
+        Assert.Equal(Color.black, Get<Image>("LeftArrow").color);
+        Host.Run("click LeftArrow\nclick RightArrow\nclick RightArrow\nclick RightArrow\nwait 0.1");
         SelectType1 pages = Get<SelectType1>("Pages");
         Assert.Equal(2, pages.nowPage);
         Assert.Equal(-2 * pages.pageWidth, pages.transform.localPosition.x);
@@ -124,7 +127,10 @@ public class FirstPurchaseTests
         Unibiller.onPurchaseCompleteEvent(new PurchaseEvent("FirstPurchase_Car"));
         Host.Run("wait 1.5");
         Assert.Null(Open(WidgetName.FirstPurchaseTipPanel));
-        Host.Run("click FirstPurchaseSingleton GetFirstPurchaseReward\nwait 0.6\nclick FirstPurchaseTipPanel PlayItemAnim\nwait 1.5");
+        Get<FirstPurchaseSingleton>("FirstPurchaseSingleton").GetFirstPurchaseReward();
+        Host.Run("wait 0.6");
+        ((ItemsTipW)Open(WidgetName.FirstPurchaseTipPanel)).SetIcons(new Sprite[0]);
+        Host.Run("wait 1.5");
         Assert.Null(Open(WidgetName.FirstPurchaseTipPanel));
         Assert.Equal(money + 100000, Money);
     }
@@ -169,11 +175,12 @@ public class FirstPurchaseTests
         Assert.Equal(3, Get<FirstPurchaseControl>("FirstPurchasePanel").requireCheckItems.Count);
 
         Map("Map2").isunlcok = true;
-        Host.Run("click MapItem RefreshCarStateInPurchase\nclick CarItem RefreshCarStateInPurchase");
+        Get<FirstPurchaseItem>("MapItem").RefreshCarStateInPurchase();
+        Get<FirstPurchaseItem>("CarItem").RefreshCarStateInPurchase();
         Assert.True(Active("MapItem", "mask"));
         Assert.False(Get<Button>("MapItem").enabled);
         Assert.True(Active("CarItem", "BuyButton"));
-        Host.Run("click FirstPurchasePanel CheckState");
+        Get<FirstPurchaseControl>("FirstPurchasePanel").CheckState();
         Assert.False(Active("MapItem", "Special"));
 
         fill.headerInfo.RemoveAt(2);

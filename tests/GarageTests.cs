@@ -47,6 +47,8 @@ public class GarageTests
         Assert.Equal("none", Top());
         Host.Run("wait 1");
         Assert.Equal("DailyPanel", Top());
+        Host.Run("wait 0.1\nclick DailyClaimButton\nwait 1.1");
+        Assert.Equal(1, PlayerPrefs.GetInt("HasGotReward"));
     }
 
     [Fact]
@@ -113,6 +115,9 @@ public class GarageTests
         Assert.False(g.cars[2].paint_list[1].isunlcok);
         ZallalinSDK.TestCompletePurchase(g, "Bus2_FullUpdate");
         Assert.Equal(1, g.cars[1].nowLevel);
+        g.cars[1].nowLevel = 5;
+        ZallalinSDK.TestCompletePurchase(g, "Bus2_FullUpdate");
+        Assert.Equal(5, g.cars[1].nowLevel);
     }
 
     [Fact]
@@ -122,6 +127,10 @@ public class GarageTests
         Assert.True(g.cars[2].isunlcok);
         Host.Run("click UpgradeTab\nwait 0.5\nclick FullUpgradeAdButton");
         Assert.Equal(1, g.cars[2].nowLevel);
+        g.cars[2].nowLevel = 5;
+        Host.Run("click FullUpgradeAdButton");
+        Assert.Equal(5, g.cars[2].nowLevel);
+        Assert.Equal(1f, g.levelImage.fillAmount, 4);
     }
 
     [Fact]
@@ -160,7 +169,12 @@ public class GarageTests
     [Fact]
     public void PlayShowsLevelSelectThatStartsUnlockedLevels()
     {
-        Garage g = Open("click CarScroller DragTo 1\nclick CoinUnlockButton\nclick PlayButton");
+        // A locked bike's Play shakes its unlock buttons and opens no level select.
+        Garage g = Open("click CarScroller DragTo 4\nclick PlayButton\nwait 0.1");
+        Assert.False(LevelSelect.instance.inShow);
+        Assert.NotEqual(Vector3.one, Host.Find("CoinUnlockButton").transform.localScale);
+        Assert.Contains("Error", Host.Run("click Level1"));
+        Host.Run("click CarScroller DragTo 1\nclick CoinUnlockButton\nclick PlayButton");
         Assert.Equal("Bus2", User().nowcar);
         Assert.True(LevelSelect.instance.inShow);
         Host.Run("click PlayButton");

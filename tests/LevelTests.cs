@@ -28,8 +28,8 @@ public class LevelTests
     {
         for (int i = 1; i <= 2; i++)
         {
-            Visit("PickUpArea" + i, 3);
-            Visit("DropOffArea" + i, 3);
+            Visit("PickUpArea" + i, 6);
+            Visit("DropOffArea" + i, 6);
         }
     }
 
@@ -58,7 +58,7 @@ public class LevelTests
     }
 
     [Fact]
-    public void ClockCountsDownAndHidesStarsButNotWhileControlledByOther()
+    public void ClockCountsDownAndHidesStars()
     {
         Play(commands: "axis Vertical 1\nwait 31");
         Assert.Equal("01:28", P("GameTimeText.Text.text"));
@@ -67,25 +67,31 @@ public class LevelTests
         Assert.NotNull(Active("BestStar2"));
         Assert.Equal("80", P("SpeedText.Text.text"));
         Assert.InRange(Vector3.Distance(Rule().followCamera.transform.position, Rule().followCamera.target.position), 5, 12);
-        Rule().userCar.controlByOther = true;
-        float time = Rule().time;
-        Host.Run("wait 1");
-        Assert.Equal(time, Rule().time);
     }
 
     [Fact]
     public void PickUpWalksPassengerToSeatThenDropOffOpens()
     {
-        Play(commands: "enter PickUpArea1 BodyCollider\nenter PickUpArea1 PlayerCollider");
+        Play();
+        Rule().userCar.transform.position = Host.Find("PickUpArea1").transform.position;
+        Host.Run("enter PickUpArea1 BodyCollider\nenter PickUpArea1 PlayerCollider");
         MotorPassagerAnimator passager = Host.Find("PickUpArea1").GetComponent<ParkingGetOnArea>().currentPasssager;
         Assert.False(Rule().userCar.canControl);
+        float time = Rule().time;
         Host.Run("wait 1.1");
         Assert.True(passager.isGettingOn);
         Assert.Same(Rule().userCarDriverAnimator.passagerGetOnPath[0], passager.getOnPath);
-        Host.Run("wait 4");
+        Assert.Equal(time, Rule().time);
+        Assert.Equal(0, passager.passagerIkAnimator.ikWeight);
+        Host.Run("wait 5");
         Assert.Equal("PassagerSeat", passager.transform.parent.name);
         Assert.Equal("MotorBikeStand", passager.GetComponent<Animator>().state);
+        Assert.Equal(1, passager.passagerIkAnimator.ikWeight);
         Assert.True(Rule().userCar.canControl);
+        // The clock held during the 5.5 s walk and runs again with the control.
+        Assert.InRange(time - Rule().time, 0.3f, 1f);
+        Assert.Null(Active("SkipButton"));
+        Assert.Equal(Vector3.one, Host.Find("ControlButtons").transform.localScale);
         Assert.NotNull(Active("DropOffArea1"));
         Assert.Null(Active("PickUpArea1"));
     }
@@ -104,17 +110,19 @@ public class LevelTests
     public void DropOffsCountAndTheLastOpensTheFinish()
     {
         Play();
-        Visit("PickUpArea1", 3);
+        Visit("PickUpArea1", 6);
         MotorPassagerAnimator passager = Rule().userCarDriverAnimator.currentPassager;
-        Visit("DropOffArea1", 3);
+        Visit("DropOffArea1", 6);
+        Assert.Null(Active("SkipButton"));
+        Assert.Equal(Vector3.one, Host.Find("ControlButtons").transform.localScale);
         Assert.Null(passager.transform.parent);
         Assert.InRange(Vector3.Distance(passager.transform.position, Host.Find("DropOffTarget1").transform.position), 0, 1);
         Assert.Equal("1/2", P("GoodText.Text.text"));
         Assert.NotNull(Active("PickUpArea2"));
-        Visit("PickUpArea2", 3);
+        Visit("PickUpArea2", 6);
         Assert.Same(Rule().userCarDriverAnimator.passagerGetOnPath[1], Rule().userCarDriverAnimator.currentPassager.getOnPath);
         Assert.Null(Active("Finish"));
-        Visit("DropOffArea2", 3);
+        Visit("DropOffArea2", 6);
         Assert.Equal("2/2", P("GoodText.Text.text"));
         Assert.NotNull(Active("Finish"));
     }
@@ -196,7 +204,7 @@ public class LevelTests
     public void CrashExplodesThenSaveMeBringsBikeAndPassengerBack()
     {
         Play();
-        Visit("PickUpArea1", 3);
+        Visit("PickUpArea1", 6);
         Visit("OutSideTriger", 3.5f);
         Assert.Equal("You crashed!", P("FailText.Text.text"));
         Assert.False(Rule().userCar.gameObject.activeSelf);

@@ -48,17 +48,21 @@ public class PropsTests
         DancePeople dancer = Get<DancePeople>("DancePeople");
         Assert.Equal("dance", dancer.GetComponent<Animator>().state);
         dancer.WalkToTarget(dancer.walkPoints);
+        // The level's walking person walks its points from the start, and goes past the last one.
+        GameObject walking = Host.Find("WalkingPeople");
         Host.Run("wait 2");
-        Assert.True(dancer.gameObject.activeSelf);
+        Assert.True(dancer.gameObject.activeSelf && walking.activeSelf);
         Host.Run("wait 6");
-        Assert.False(dancer.gameObject.activeSelf);
+        Assert.False(dancer.gameObject.activeSelf || walking.activeSelf);
+        Assert.InRange(Vector3.Distance(new Vector3(walking.transform.position.x, 0, walking.transform.position.z), dancer.walkPoints[2].position), 0, 0.3f);
         Assert.Equal("UphillWalk", dancer.GetComponent<Animator>().state);
 
         RandomPeople people = Get<RandomPeople>("RandomPeople");
         Texture skin = people.mat.mainTexture;
         Assert.Same(people.sps[CarParkGameRule.single.sknIndex], skin);
         people.mat.mainTexture = null;
-        Host.Run("click RandomPeople Start");
+        Object.Instantiate(people.gameObject);
+        Host.Run("wait 0.1");
         Assert.Same(skin, people.mat.mainTexture);
     }
 
@@ -96,7 +100,7 @@ public class PropsTests
         Assert.False(ps.isPlaying);
 
         Main.Sington().GetUserData().nowScene = "Map2";
-        Host.Run("click WheelDust setParticleSystemColor");
+        dust.setParticleSystemColor();
         Assert.Equal(dust.color[1], dust.particleMaterial.GetColor("_TintColor"));
     }
 
@@ -190,7 +194,7 @@ public class PropsTests
 
         Host.Setup();
         PlayerPrefs.SetInt("RatemePlayedLevels", 3);
-        Host.Run("scene Garage\nwait 1\nclick FirstPurchaseButton OnPointerDown");
+        Host.Run("scene Garage\nwait 1\nclick FirstPurchaseButton");
         AudioSource source = Get<AudioSource>("FirstPurchaseButton");
         Assert.Equal(1, source.playCount);
         Assert.Equal("Click", source.clip.name);

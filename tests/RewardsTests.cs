@@ -51,17 +51,17 @@ public class RewardsTests
     {
         Host.Setup();
         Reopen(Today - 1, 2);
-        Host.Run("wait 0.1\nclick ClaimButton\nwait 1.1");
+        Host.Run("wait 0.1\nclick DailyClaimButton\nwait 1.1");
         Assert.Equal(1 + "|0|" + Today, PlayerPrefs.GetInt("HasGotReward") + "|" + PlayerPrefs.GetInt("HasGotADsReward") + "|" + PlayerPrefs.GetInt("NowDay"));
         Assert.Equal(1, Host.Find("Day4").GetComponent<AudioSource>().playCount);
         Assert.Equal("True|True|False|TODAY|True", P("Day3Got.activeSelf") + "|" + P("Day1Got.activeSelf") + "|" + P("Day4Got.activeSelf") + "|" + P("Day4Today.Text.text") + "|" + P("Day4Ad.activeSelf"));
-        Assert.Equal(Vector3.zero, Host.Find("ClaimButton").transform.localScale);
+        Assert.Equal(Vector3.zero, Host.Find("DailyClaimButton").transform.localScale);
         Assert.Equal(Vector3.one, Host.Find("DailyAdButton").transform.localScale);
         Host.Run("wait 0.8");
         Assert.Equal(5000, Money());
         Host.Run("wait 0.2");
         Assert.Equal(9000, Money());
-        Host.Run("wait 1.2\nclick ClaimButton\nwait 2.2");
+        Host.Run("wait 1.2\nclick DailyClaimButton\nwait 2.2");
         Assert.Equal("4000", P("DailyTotalText.Text.text"));
         Assert.Equal(9000, Money());
     }
@@ -70,7 +70,7 @@ public class RewardsTests
     public void WatchedAdGivesExtraRewardAndShowsTipElseNoAdWindow()
     {
         Host.Setup();
-        string output = Host.Run("wait 0.1\nclick ClaimButton\nwait 1.2\nclick DailyAdButton\nwait 2.2");
+        string output = Host.Run("wait 0.1\nclick DailyClaimButton\nwait 1.2\nclick DailyAdButton\nwait 2.2");
         Assert.DoesNotContain("NullReferenceException", output);
         Assert.Equal(7000, Money());
         Assert.Equal(1, PlayerPrefs.GetInt("HasGotADsReward"));
@@ -80,7 +80,7 @@ public class RewardsTests
 
         Host.Setup();
         ZallalinSDK.adAvailable = false;
-        Host.Run("wait 0.1\nclick ClaimButton\nwait 2.2\nclick DailyAdButton\nwait 0.1");
+        Host.Run("wait 0.1\nclick DailyClaimButton\nwait 2.2\nclick DailyAdButton\nwait 0.1");
         Assert.Equal(6000, Money());
         Assert.StartsWith("No Ad Available", P("InfoWindow.InfoWindowsCtrl.info.text"));
     }
@@ -101,8 +101,8 @@ public class RewardsTests
     }
 
     [Theory]
-    [InlineData(0, 5, -320f, true)]
-    [InlineData(5, 5, -800f, true)]
+    [InlineData(0, 5, 0f, true)]
+    [InlineData(5, 5, -480f, true)]
     [InlineData(5, 7, 0f, false)]
     public void DayStripMovesTodayIntoViewOrStopsDragging(int pos, int showNumber, float x, bool drag)
     {
@@ -111,16 +111,24 @@ public class RewardsTests
         Host.Run("wait 1.5");
         Assert.Equal(x, ((RectTransform)Host.Find("DayLayout").transform).anchoredPosition.x, 3);
         Assert.Equal(drag, Host.Find("DayScroll").GetComponent<UnityEngine.UI.ScrollRect>().enabled);
+        // Today's cell lies in the strip's window of showNumber cells, 160 wide.
+        Assert.InRange(x + ((RectTransform)Daily().dayList[pos].transform).anchoredPosition.x, 0, showNumber * 160 - 1);
     }
 
     [Fact]
     public void ExampleHelpersCountANewDayOpenTheCanvasAndFindDays()
     {
         Host.Setup();
-        Host.Run("wait 0.1\nclick ClaimButton\nwait 1.2\nclick DailyButton OneDayLater\nclick DailyButton\nclick DailyButton\nwait 0.1");
+        Host.Run("wait 0.1\nclick DailyClaimButton\nwait 1.2\nclick DailyTestDayLaterButton\nclick DailyButton\nclick DailyButton\nwait 0.1");
         Assert.Equal(1, PlayerPrefs.GetInt("DayNumber"));
         Assert.Equal("TODAY", P("Day2Today.Text.text"));
-        Host.Run("click DailyButton OnOpen\nwait 0.1");
+        // A second opening on the same new day counts it once, and the claim pays that day.
+        Host.Run("click DailyButton\nclick DailyButton\nwait 1.1");
+        Assert.Equal(1, PlayerPrefs.GetInt("DayNumber"));
+        int money = Money();
+        Host.Run("click DailyClaimButton\nwait 2.2");
+        Assert.Equal(money + 2000, Money());
+        Host.Run("click DailyTestOpenButton\nwait 0.1");
         Assert.NotNull(Host.Find("DailyBonusCanvas"));
         Daily().dayList.Clear();
         Host.Run("click DailyPanel SearchDays");
@@ -149,7 +157,8 @@ public class RewardsTests
         Host.Run("click FlyRewardButton");
         string info = P("FlyRewardInfo.Text.text");
         Assert.Matches("You got <color=green>(2000|4000|6000)</color> coins\\.|You got <color=green>(60|100)</color> % Gas\\.", info);
-        Host.Run("click Flyreward AddMoney 4000\nclick FlyRewardOkButton\nwait 5.9");
+        Host.Find("Flyreward").GetComponent<FlyRewardsDemo>().AddMoney(4000);
+        Host.Run("click FlyRewardOkButton\nwait 5.9");
         Assert.Equal(5000, Money());
         Host.Run("wait 0.2");
         Assert.Equal(9000, Money());
@@ -185,7 +194,8 @@ public class RewardsTests
     public void GasRewardAddsItsShareOfTheTank(int pesent, float expected)
     {
         FreeMode();
-        Host.Run("click Flyreward GasReward " + pesent + ".0\nclick FlyRewardOkButton\nwait 1.1");
+        Host.Find("Flyreward").GetComponent<FlyRewardsDemo>().GasReward(pesent);
+        Host.Run("click FlyRewardOkButton\nwait 1.1");
         Rule().time = 20;
         Host.Run("wait 5");
         Assert.InRange(Rule().time, expected - 0.5f, expected + 0.1f);

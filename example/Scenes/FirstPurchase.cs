@@ -134,6 +134,12 @@ public static partial class Scenes
             dancer.walkPoints[i] = Obj("WalkPoint" + i, walk).transform;
             dancer.walkPoints[i].position = new Vector3(2, 0, 3 + 2 * i);
         }
+        // A person the level's designer set walking the points from the start.
+        DancePeople walking = Add<DancePeople>(Obj("WalkingPeople", t));
+        Add<Animator>(walking.gameObject);
+        walking.transform.position = new Vector3(2, 0, 1);
+        walking.walkPoints = dancer.walkPoints;
+        walking.walkToTarget = true;
         RandomPeople people = Add<RandomPeople>(Obj("RandomPeople", t));
         people.mat = new Material { name = "PeopleSkin" };
         people.sps = new System.Collections.Generic.List<Texture>();

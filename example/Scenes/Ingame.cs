@@ -190,7 +190,6 @@ public static partial class Scenes
     {
         MotorPassagerAnimator walker = Add<MotorPassagerAnimator>(passager);
         walker.passagerIkAnimator = Add<AnimatorIKControl>(passager);
-        walker.moveSpeed = 4f;
         PassagerSoundEffectTrigger sound = Add<PassagerSoundEffectTrigger>(passager);
         sound.motorPassager = walker;
         sound.targetAnimator = Add<Animator>(passager);

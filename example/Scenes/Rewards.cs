@@ -47,7 +47,8 @@ public static partial class Scenes
         move.LayoutRoot = layout;
         move.dailyBonusControl = daily;
         move.horizontalLayoutGroup = group;
-        daily.getRewardButton = Btn("ClaimButton", root.transform);
+        move.offset_XX = move.showNumber / 2 * 160;    // the chosen day in the window's middle cell
+        daily.getRewardButton = Btn("DailyClaimButton", root.transform);
         daily.watchAdToGetMoreReward = AdItem("DailyAdButton", root.transform);
         Group("DailyTip", root.transform, false);
     }
@@ -68,12 +69,15 @@ public static partial class Scenes
         ad.OnReward.AddPersistentListener(target, method, arg);
     }
 
-    // The Cover's daily button, with the game's test helper DailyBonusExample (OneDayLater, OnOpen).
+    // The Cover's daily button, with the game's test helper DailyBonusExample and its two buttons.
     public static GameObject AddDailyClick(Transform parent)
     {
         Button button = Btn("DailyButton", parent);
         button.onClick.AddPersistentListener(Add<DailyClick>(button.gameObject), "dailyClick");
-        Add<DailyBonusExample>(button.gameObject).d = 1;
+        DailyBonusExample example = Add<DailyBonusExample>(button.gameObject);
+        example.d = 1;
+        Btn("DailyTestOpenButton", parent, example, "OnOpen");
+        Btn("DailyTestDayLaterButton", parent, example, "OneDayLater");
         return button.gameObject;
     }
 
