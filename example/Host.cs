@@ -97,29 +97,25 @@ public static class Host
     const BindingFlags Declared = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.DeclaredOnly;
 
     /// <summary>Calls METHOD on GO only where a user or the editor could: a call that a UI event of the
-    /// loaded scene is wired to make on GO (with the event's own arguments, or ARG as the event's value),
-    /// a gesture that a stand-in takes from the user, or an editor helper marked [ContextMenu].</summary>
+    /// loaded scene is wired to make on GO (made as the event makes it when it stores its arguments, else
+    /// sent with ARG as the event's value), a gesture that a stand-in takes from the user, or an editor
+    /// helper marked [ContextMenu].</summary>
     static void CallReachable(GameObject go, string method, object arg)
     {
         PersistentCall call = EngineLoop.SceneObjects().SelectMany(g => g.GetComponents<UIBehaviour>())
             .SelectMany(UiEvents).SelectMany(e => e.persistentCalls)
             .FirstOrDefault(c => c.target is Component t && t && t.gameObject == go && c.methodName == method);
-        if (call != null)
+        if (call != null && call.args != null && call.args.Length > 0)
         {
-            Invoke(call.target, method, call.args != null && call.args.Length > 0 ? call.args : arg != null ? new[] { arg } : new object[0]);
+            UnityEvent wired = new UnityEvent();
+            wired.persistentCalls.Add(call);
+            wired.Invoke();
             return;
         }
-        foreach (Component c in go.GetComponents<Component>())
-        {
-            MethodInfo m = Methods(c.GetType()).FirstOrDefault(k => k.Name == method
-                && (k.IsDefined(typeof(ContextMenu)) || Gestures.Contains(k.DeclaringType.Name + "." + method)));
-            if (m != null)
-            {
-                Invoke(c, method, m.GetParameters().Length == 1 ? new[] { arg } : new object[0]);
-                return;
-            }
-        }
-        throw new InvalidOperationException("no UI event, gesture or editor menu of the scene calls " + method + " on " + go.name);
+        if (call == null && !go.GetComponents<Component>().SelectMany(c => Methods(c.GetType())).Any(k => k.Name == method
+                && (k.IsDefined(typeof(ContextMenu)) || Gestures.Contains(k.DeclaringType.Name + "." + method))))
+            throw new InvalidOperationException("no UI event, gesture or editor menu of the scene calls " + method + " on " + go.name);
+        go.SendMessage(method, arg);
     }
 
     // The stand-ins' methods that play a user's gesture.
@@ -133,15 +129,6 @@ public static class Host
     static IEnumerable<FieldInfo> Fields(Type t) { return t == null ? new FieldInfo[0] : t.GetFields(Declared).Concat(Fields(t.BaseType)); }
 
     static IEnumerable<MethodInfo> Methods(Type t) { return t == null ? new MethodInfo[0] : t.GetMethods(Declared).Concat(Methods(t.BaseType)); }
-
-    static void Invoke(object target, string method, object[] args)
-    {
-        MethodInfo m = Methods(target.GetType()).First(k => k.Name == method && k.GetParameters().Length == args.Length);
-        ParameterInfo[] ps = m.GetParameters();
-        object result = m.Invoke(target, args.Select((a, i) => a == null || ps[i].ParameterType.IsInstanceOfType(a) ? a
-            : Convert.ChangeType(a, ps[i].ParameterType, CultureInfo.InvariantCulture)).ToArray());
-        if (result is IEnumerator routine && target is MonoBehaviour mb) mb.StartCoroutine(routine);
-    }
 
     static object ParseArg(string word)
     {

@@ -108,6 +108,12 @@ public class CoverTests
         Host.Run("wait 1");
         Assert.True(raised);
         Assert.True(ModeInfo.GetSington().UnlockFreeMode());
+        AssertFreeModeShownUnlocked();
+    }
+
+    // The panel closed and the free-mode button switched to its unlocked image.
+    static void AssertFreeModeShownUnlocked()
+    {
         Assert.False(Host.Find("FreeModePanel").activeSelf);
         Assert.True(Host.Find("FreeModeImage").activeSelf);
         Assert.False(Host.Find("FreeModeLockedImage").activeSelf);
@@ -123,9 +129,7 @@ public class CoverTests
         ZallalinSDK.adAvailable = true;
         Host.Run("wait 0.1\nclick WatchAdButton\nwait 1");
         Assert.True(ModeInfo.GetSington().UnlockFreeMode());
-        Assert.False(Host.Find("FreeModePanel").activeSelf);
-        Assert.True(Host.Find("FreeModeImage").activeSelf);
-        Assert.False(Host.Find("FreeModeLockedImage").activeSelf);
+        AssertFreeModeShownUnlocked();
     }
 
     [Fact]
