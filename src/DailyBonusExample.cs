@@ -18,9 +18,9 @@ public class DailyBonusExample : MonoBehaviour
         DateTime time = DateTime.Now;
         //覆盖掉日期为之前的某一天
         DateTime latStart;
-        // Each call writes an earlier day-of-year into NowDay and clears HasGotReward, so the next
-        // CheckIsNewDay sees a new day.
-        latStart = time.AddDays(-(d++));
+        // Each call writes yesterday (today less d) into NowDay and clears HasGotReward, so the next
+        // CheckIsNewDay sees the next day of the streak.
+        latStart = time.AddDays(-d);
         PlayerPrefs.SetInt("HasGotReward", 0);
         PlayerPrefs.SetInt("NowDay", latStart.DayOfYear);
         Debug.Log("OneDayLater");

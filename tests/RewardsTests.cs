@@ -128,6 +128,13 @@ public class RewardsTests
         int money = Money();
         Host.Run("click DailyClaimButton\nwait 2.2");
         Assert.Equal(money + 2000, Money());
+        // The helper's next tap dates the claim to yesterday again, so the streak goes on to day 3.
+        Host.Run("click DailyTestDayLaterButton\nclick DailyButton\nclick DailyButton\nwait 0.1");
+        Assert.Equal(2, PlayerPrefs.GetInt("DayNumber"));
+        Assert.Equal("TODAY", P("Day3Today.Text.text"));
+        Host.Run("click DailyClaimButton\nwait 2.2");
+        Assert.Equal(money + 5000, Money());
+        Assert.Equal(System.DateTime.Now.DayOfYear, PlayerPrefs.GetInt("NowDay"));
         Host.Run("click DailyTestOpenButton\nwait 0.1");
         Assert.NotNull(Host.Find("DailyBonusCanvas"));
         Daily().dayList.Clear();
