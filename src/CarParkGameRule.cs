@@ -862,10 +862,9 @@ public class CarParkGameRule : MonoBehaviour {
 
             uiCtrl.SetWinInfo(totalStars, (int)time * passagerGetOffAward, "x" + addStar + "    x" + Main.Sington().GetNowLevelData(level).money, "x" + ((int)(time)) + "    x" + passagerGetOffAward);
 
-            // The payout uses nowGoods (the passengers dropped off this run) times
-            // passagerGetOffAward, while the screen text shows (int)time times the same award.
-            // Those two figures are not the same value.
-            Main.Sington().GetUserData().money += totalStars + nowGoods * passagerGetOffAward;
+            // The payout is the total the win screen shows: the star bonus plus (int)time times
+            // passagerGetOffAward.
+            Main.Sington().GetUserData().money += totalStars + (int)time * passagerGetOffAward;
             DOVirtual.DelayedCall(timeOffset, () =>
           {
               UITween.ShowTween("winOver");

@@ -71,7 +71,7 @@ public class CoinItem : OneDayItem
         // The ad reward reuses the normal reward's animation and delay.
         DOVirtual.DelayedCall(time, delegate ()
         {
-            base.GetNomalReward(callBack);
+            base.GetADsReward(callBack);
         });
     }
     /// <summary>

@@ -95,7 +95,7 @@ public class DailyBonusControl : MonoBehaviour
                 pos = 0;
                 PlayerPrefs.SetInt(DayNumber, pos);
             }
-            else if (DateTime.Now.DayOfYear - today == 1)
+            else if (DateTime.Now.AddDays(-1).DayOfYear == today)
             {
                 pos++;
                 PlayerPrefs.SetInt(DayNumber, pos);

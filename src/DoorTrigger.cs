@@ -11,6 +11,8 @@ public class DoorTrigger : MonoBehaviour
     public UITween[] closeDoorTweens;
 
     public bool inOpenFlag;
+    // Qualifying colliders inside: a car with several closes the door only when its last one leaves.
+    int collidersInside;
     /// <summary>
     /// Speed cap applied to the player's car on entering, in the rigidbody's velocity units.
     /// </summary>
@@ -30,6 +32,7 @@ public class DoorTrigger : MonoBehaviour
     {
         // inOpenFlag stops repeated enter events, from a car with several colliders, from
         // replaying the opening tween.
+        if (TriggerCondition(other)) collidersInside++;
         if (!inOpenFlag && TriggerCondition(other))
         {
             ToggleDoorState(true);
@@ -63,7 +66,8 @@ public class DoorTrigger : MonoBehaviour
 
     private void OnTriggerExit(Collider other)
     {
-        if (inOpenFlag && TriggerCondition(other))
+        if (TriggerCondition(other)) collidersInside--;
+        if (inOpenFlag && collidersInside == 0 && TriggerCondition(other))
         {
             ToggleDoorState(false);
         }

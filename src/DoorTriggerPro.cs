@@ -5,6 +5,8 @@ public class DoorTriggerPro : MonoBehaviour
     public string targetLayerName;
     public bool isOpen;
     public GameObject outDoor;
+    // Vehicle colliders inside: the door closes only when the last one leaves.
+    int collidersInside;
 
     void Start()
     {
@@ -19,6 +21,7 @@ public class DoorTriggerPro : MonoBehaviour
     private void OnTriggerEnter(Collider other)
     {
 
+        if (other.transform.root.gameObject.layer == LayerMask.NameToLayer(targetLayerName)) collidersInside++;
         // isOpen keeps several colliders of one vehicle from replaying the tween.
         if (other.transform.root.gameObject.layer == LayerMask.NameToLayer(targetLayerName) && !isOpen)
         {
@@ -29,11 +32,12 @@ public class DoorTriggerPro : MonoBehaviour
 
     private void OnTriggerExit(Collider collider)
     {
-        if (collider.transform.root.gameObject.layer == LayerMask.NameToLayer(targetLayerName) && isOpen)
+        if (collider.transform.root.gameObject.layer == LayerMask.NameToLayer(targetLayerName)) collidersInside--;
+        if (collider.transform.root.gameObject.layer == LayerMask.NameToLayer(targetLayerName) && isOpen && collidersInside == 0)
         {
             UITween.HideTween("StationDoor");
             isOpen = false;
-            // The exit door object is hidden once the vehicle leaves.
+            // The exit door object is hidden once the vehicle's last collider leaves.
             if (outDoor != null)
             {
                 outDoor.SetActive(false);

@@ -10,17 +10,17 @@ public class GoUpTriger : MonoBehaviour
     {
     }
     /// <summary>
-    /// V and C start a fade. After it, FadeEffect is passed "DoRide" or "DoUnRide" by name to call
-    /// on this object.
+    /// V and C start a fade while someone is in the trigger. After it, FadeEffect is passed "DoRide"
+    /// or "DoUnRide" by name to call on this object.
     /// </summary>
     void Update()
     {
-        if (Input.GetKeyDown(KeyCode.V))
+        if (havePeople && Input.GetKeyDown(KeyCode.V))
         {
             FadeEffect.DoFade(1, gameObject, "DoRide");
             MasterAudio.PlaySound("Ride");
         }
-        if (Input.GetKeyDown(KeyCode.C))
+        if (havePeople && Input.GetKeyDown(KeyCode.C))
         {
             FadeEffect.DoFade(1, gameObject, "DoUnRide");
             MasterAudio.PlaySound("Ride");

@@ -112,6 +112,7 @@ public class MotorPassagerAnimator : MonoBehaviour {
 		targetCurvySpline.FirstVisibleControlPoint.Position  = this.transform.position;
 		targetCurvySpline.RefreshImmediately(true,true,true);
 		getOnPath = targetCurvySpline;
+		skipGettingOn = false;
 		// Converts moveSpeed (one second of travel) into a path fraction. For example, a 0.3
 		// distance becoming 0.06 TF with a 0.5 offset gives 0.06 * (0.5 / 0.3) = 0.1. This assumes
 		// TF grows roughly in step with distance.
@@ -178,6 +179,7 @@ public class MotorPassagerAnimator : MonoBehaviour {
 		targetCurvySpline.LastVisibleControlPoint.Position  = getOffTargetEndPosition.position;
 		targetCurvySpline.RefreshImmediately(true,true,true);
 		getOffPath = targetCurvySpline;
+		skipGettingOff = false;
 		percentMoveSpeed = getOffPath.DistanceToTF(moveSpeed);
 		finishOffsetDistancePercent = percentMoveSpeed * (finishOffsetDistance/ moveSpeed);
 		isGettingOn = false;

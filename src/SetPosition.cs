@@ -15,9 +15,9 @@ public class SetPosition : MonoBehaviour
     [ContextMenu("getposition")]
     public void getposition()
     {
+        positions.Clear();
         for(int i=0;i<list.Count;i++)
         {
-            // This appends without clearing, so running it twice doubles the stored positions.
             positions.Add(list[i].transform.position);
         }
     }

@@ -137,7 +137,9 @@ public class LevelTests
         Assert.Equal("Cheer", P("DriverBody.Animator.state"));
         Assert.NotNull(Active("Star3"));
         Assert.Equal("300", P("StarBonus.Text.text"));
-        Assert.Equal(5000 + 300 + 2 * 50, User().money);
+        Assert.Equal(((int)Rule().time * 50).ToString(), P("TimeBonus.Text.text"));
+        // The pay is the total the screen shows.
+        Assert.Equal(5000 + int.Parse(P("TotalBonus.Text.text")), User().money);
         Assert.True(Main.Sington().GetNowLevelData(2).isunlcok);
         Assert.Equal(1, WelbeVel.Rateme.RatemeLevelHandler.PlayedLevelCount());
         Assert.NotNull(Active("winOverButton"));
@@ -152,7 +154,7 @@ public class LevelTests
         Main.Sington().GetNowLevelData(1).nowStars = 2;
         Finish();
         Assert.Equal("100", P("StarBonus.Text.text"));
-        Assert.Equal(5000 + 100 + 2 * 50, User().money);
+        Assert.Equal(5000 + 100 + (int)Rule().time * 50, User().money);
     }
 
     [Fact]

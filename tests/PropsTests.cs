@@ -18,14 +18,19 @@ public class PropsTests
     [Fact]
     public void DoorsOpenForTheBikeAndSlowIt()
     {
-        Play("axis Vertical 1\nwait 2\nenter DoorTrigger BodyCollider\nenter DoorTrigger2 BodyCollider");
+        Play("axis Vertical 1\nwait 2\nenter DoorTrigger BodyCollider\nenter DoorTrigger FrontCollider\nenter DoorTrigger2 BodyCollider");
         Assert.True(Shown("GateDoor"));
         Assert.True(Shown("SideDoor"));
         Assert.Equal(2, Bike.velocity.magnitude, 3);
-        Host.Run("exit DoorTrigger BodyCollider\nenter StationDoorTrigger BodyCollider");
+        // A door closes when the bike's last collider leaves it.
+        Host.Run("exit DoorTrigger BodyCollider");
+        Assert.True(Shown("GateDoor"));
+        Host.Run("exit DoorTrigger FrontCollider\nenter StationDoorTrigger BodyCollider\nenter StationDoorTrigger PlayerCollider");
         Assert.False(Shown("GateDoor"));
         Assert.True(Shown("StationDoor"));
         Host.Run("exit StationDoorTrigger BodyCollider");
+        Assert.True(Shown("StationDoor") && Host.Find("OutDoor").activeSelf);
+        Host.Run("exit StationDoorTrigger PlayerCollider");
         Assert.False(Shown("StationDoor"));
         Assert.False(Host.Find("OutDoor").activeSelf);
         // The bike's other collider has no "car" parent: the door stays shut.
@@ -157,13 +162,13 @@ public class PropsTests
         Assert.True(animator.GetBool("Stand"));
 
         VehicleController car = Get<VehicleController>("Jeep");
+        Assert.Contains("True", Host.Run("enter GetOnTrigger WalkingPlayer\nprint GetOnTrigger.GoUpTriger.havePeople"));
         Host.Run("key V\nwait 0.5");
         Assert.False(car.isCanUse);
         Host.Run("wait 1");
         Assert.True(car.isCanUse);
         Host.Run("key C\nwait 1.5");
         Assert.False(car.isCanUse);
-        Assert.Contains("True", Host.Run("enter GetOnTrigger WalkingPlayer\nprint GetOnTrigger.GoUpTriger.havePeople"));
         Assert.Contains("False", Host.Run("exit GetOnTrigger WalkingPlayer\nprint GetOnTrigger.GoUpTriger.havePeople"));
     }
 

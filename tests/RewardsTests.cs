@@ -94,7 +94,7 @@ public class RewardsTests
     public void StreakMovesOnAfterConsecutiveDayElseRestarts(int daysAgo, int pos, DailyBonusControl.loopType loop, int expected)
     {
         Host.Setup();
-        Reopen(Today - daysAgo, pos).dayLoop = loop;
+        Reopen(DateTime.Now.AddDays(-daysAgo).DayOfYear, pos).dayLoop = loop;
         Host.Run("wait 0.1");
         Assert.Equal(expected, PlayerPrefs.GetInt("DayNumber"));
         Assert.Equal(daysAgo == 0 ? 1 : 0, PlayerPrefs.GetInt("HasGotReward"));

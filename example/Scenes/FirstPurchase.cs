@@ -206,8 +206,10 @@ public static partial class Scenes
         fixedCam.player = t;
         Add<RCCCockpit_Camera>(Obj("CockpitCamera", t));
         Add<RigidbodyInfoShow>(bike);
-        // The bike's collider for doors: under a parent named with "car", on the Car layer.
-        Add<BoxCollider>(Obj("BodyCollider", Obj("carBody", t).transform));
+        // The bike's colliders for doors: under a parent named with "car", on the Car layer.
+        Transform body = Obj("carBody", t).transform;
+        Add<BoxCollider>(Obj("BodyCollider", body));
+        Add<BoxCollider>(Obj("FrontCollider", body));
         SetGameObjectLayer layer = Add<SetGameObjectLayer>(bike);
         layer.targetlayerName = "Car";
 
