@@ -32,8 +32,9 @@ public class DoorTrigger : MonoBehaviour
     {
         // inOpenFlag stops repeated enter events, from a car with several colliders, from
         // replaying the opening tween.
-        if (TriggerCondition(other)) collidersInside++;
-        if (!inOpenFlag && TriggerCondition(other))
+        bool isCar = TriggerCondition(other);
+        if (isCar) collidersInside++;
+        if (!inOpenFlag && isCar)
         {
             ToggleDoorState(true);
             var userCar = CarParkGameRule.single.userCar;
@@ -66,8 +67,9 @@ public class DoorTrigger : MonoBehaviour
 
     private void OnTriggerExit(Collider other)
     {
-        if (TriggerCondition(other)) collidersInside--;
-        if (inOpenFlag && collidersInside == 0 && TriggerCondition(other))
+        bool isCar = TriggerCondition(other);
+        if (isCar) collidersInside--;
+        if (inOpenFlag && collidersInside == 0 && isCar)
         {
             ToggleDoorState(false);
         }

@@ -21,9 +21,10 @@ public class DoorTriggerPro : MonoBehaviour
     private void OnTriggerEnter(Collider other)
     {
 
-        if (other.transform.root.gameObject.layer == LayerMask.NameToLayer(targetLayerName)) collidersInside++;
+        bool isVehicle = other.transform.root.gameObject.layer == LayerMask.NameToLayer(targetLayerName);
+        if (isVehicle) collidersInside++;
         // isOpen keeps several colliders of one vehicle from replaying the tween.
-        if (other.transform.root.gameObject.layer == LayerMask.NameToLayer(targetLayerName) && !isOpen)
+        if (isVehicle && !isOpen)
         {
             UITween.ShowTween("StationDoor");
             isOpen = true;
@@ -32,8 +33,9 @@ public class DoorTriggerPro : MonoBehaviour
 
     private void OnTriggerExit(Collider collider)
     {
-        if (collider.transform.root.gameObject.layer == LayerMask.NameToLayer(targetLayerName)) collidersInside--;
-        if (collider.transform.root.gameObject.layer == LayerMask.NameToLayer(targetLayerName) && isOpen && collidersInside == 0)
+        bool isVehicle = collider.transform.root.gameObject.layer == LayerMask.NameToLayer(targetLayerName);
+        if (isVehicle) collidersInside--;
+        if (isVehicle && isOpen && collidersInside == 0)
         {
             UITween.HideTween("StationDoor");
             isOpen = false;
