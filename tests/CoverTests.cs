@@ -1,4 +1,4 @@
-// Issue 3: the title screen, help, play and free mode, and the shared game data.
+// The title screen, help, play and free mode, and the shared game data.
 using System.Collections.Generic;
 using GameDataEditor;
 using UnityEngine;

@@ -1,4 +1,4 @@
-// Issue 8: the first-purchase offer button, panel, pages, purchases, reward tip and editor helpers.
+// The first-purchase offer button, panel, pages, purchases, reward tip and editor helpers.
 using eeGames.Widget;
 using GameDataEditor;
 using UnityEngine;

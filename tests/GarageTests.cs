@@ -1,4 +1,4 @@
-// Issue 4: the garage (choose, buy, upgrade and dress a bike, pick a level) and its widgets and lists.
+// The garage (choose, buy, upgrade and dress a bike, pick a level) and its widgets and lists.
 using System;
 using GameDataEditor;
 using eeGames.Widget;

@@ -1,5 +1,5 @@
-// Issue 2: the host starts in Cover and runs a session through every scene without an error.
-// Issue 12: typed commands reach only what a user or the editor can.
+// The host starts in Cover and runs a session through every scene without an error.
+// Typed commands reach only what a user or the editor can.
 using GameDataEditor;
 using UnityEngine;
 using Xunit;

@@ -1,4 +1,4 @@
-// Issue 5: a level of the ingame scene: start, clock, passengers, finish, fail and save-me, pause, camera.
+// A level of the ingame scene: start, clock, passengers, finish, fail and save-me, pause, camera.
 using UnityEngine;
 using Xunit;
 

@@ -1,4 +1,4 @@
-// Issue 9: the props and effects that dress a level and the bike, each run from its scene.
+// The props and effects that dress a level and the bike, each run from its scene.
 using System.Linq;
 using UnityEngine;
 using Xunit;

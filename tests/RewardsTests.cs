@@ -1,4 +1,4 @@
-// Issues 6 and 7: free mode's fuel and fly rewards, the reward panels, and the daily bonus.
+// Free mode's fuel and fly rewards, the reward panels, and the daily bonus.
 using System;
 using System.Collections.Generic;
 using eeGames.Widget;
