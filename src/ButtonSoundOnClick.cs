@@ -11,7 +11,7 @@ public class ButtonSoundOnClick : MonoBehaviour, IPointerDownHandler
     void Start()
     {
         // The source is created at runtime with the click clip and is set never to loop.
-        source = gameObject.AddComponent<AudioSource>() as AudioSource;
+        source = gameObject.AddComponent<AudioSource>();
         source.clip = click;
         source.loop = false;
     }

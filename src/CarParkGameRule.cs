@@ -860,7 +860,7 @@ public class CarParkGameRule : MonoBehaviour {
             if (Main.Sington().GetNowLevelData(Main.Sington().GetUserData().nowlevel + 1) != null)
                 Main.Sington().GetNowLevelData(Main.Sington().GetUserData().nowlevel + 1).isunlcok = true;
 
-            uiCtrl.SetWinInfo(totalStars, (int)time * passagerGetOffAward, "x" + addStar + "    x" + Main.Sington().GetNowLevelData(level).money, "x" + ((int)(time)) + "    x" + passagerGetOffAward);
+            uiCtrl.SetWinInfo(totalStars, (int)time * passagerGetOffAward, "x" + addStar + "    x" + Main.Sington().GetNowLevelData(level).money, "x" + (int)time + "    x" + passagerGetOffAward);
 
             // The payout is the total the win screen shows: the star bonus plus (int)time times
             // passagerGetOffAward.
@@ -882,7 +882,7 @@ public class CarParkGameRule : MonoBehaviour {
         else if (ModeInfo.GetSington().IsInFreeMode())
         {
             // In free mode every win pays a flat 15000, and no stars are stored.
-            uiCtrl.SetWinInfo(0, 15000, string.Empty + Main.Sington().GetNowLevelData(level).money, "x" + ((int)(time)) + "    x" + passagerGetOffAward);
+            uiCtrl.SetWinInfo(0, 15000, string.Empty + Main.Sington().GetNowLevelData(level).money, "x" + (int)time + "    x" + passagerGetOffAward);
             Main.Sington().GetUserData().money += 15000;
             DOVirtual.DelayedCall(1.5f, () =>
             {

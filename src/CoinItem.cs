@@ -40,7 +40,7 @@ public class CoinItem : OneDayItem
         ADRewardShow.SetActive(false);
 
         //初始化音效
-        getRewardsAudio = gameObject.AddComponent<AudioSource>() as AudioSource;
+        getRewardsAudio = gameObject.AddComponent<AudioSource>();
         getRewardsAudio.clip = sound;
         getRewardsAudio.loop = false;
         getRewardsAudio.playOnAwake = false;

@@ -29,7 +29,7 @@ public class FirstPurchaseFill : MonoBehaviour
     {
         cashButtons.Clear();
         cashButtons.AddRange(gameObject.GetComponentsInChildren<FirstPurchaseItem>());
-        if (cashButtons.ToArray().Length > 0)
+        if (cashButtons.Count > 0)
         {
             // Sorting by sibling index makes the list match the hierarchy order, so entry i of
             // each parallel list lands on the i-th item from the top.

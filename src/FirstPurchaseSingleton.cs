@@ -27,7 +27,7 @@ public class FirstPurchaseSingleton : MonoBehaviour
         }
     }
 
-    public UnityEngine.Events.UnityEvent firstShowAction = new UnityEngine.Events.UnityEvent();
+    public UnityEvent firstShowAction = new UnityEvent();
     public int requireLevelCount = 3;
     public Action actionAfterFirstRewardTip;
 

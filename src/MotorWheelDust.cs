@@ -60,7 +60,7 @@ public class MotorWheelDust : MonoBehaviour {
 	public void setParticleSystemColor(){
 		Main.Sington().GetGameDate().TryGetCustom(Main.Sington().GetUserData().nowScene,out data);
 		// itemSkin indexes the color list, so the list needs an entry for every skin value.
-		int smokeType = (int)data.itemSkin;
+		int smokeType = data.itemSkin;
 		particleMaterial.SetColor("_TintColor", color[smokeType]);
 	}
 

@@ -48,7 +48,7 @@ public class RewardResponses : MonoBehaviour
                 if (TargetTotalText != null)
                 {
                     // The total text must hold a plain integer, or int.Parse throws.
-                    int target = int.Parse(TargetTotalText.text.ToString());
+                    int target = int.Parse(TargetTotalText.text);
                     StartCoroutine(DoAnim(TargetTotalText, target, target + coin, 1, delegate
                    {
                             //播放完成
@@ -83,7 +83,7 @@ public class RewardResponses : MonoBehaviour
     public void CoinRewardWithAnim(float pesent = 1)
     {
         //奖励动画显示赚到的金钱 +X
-        int reward = int.Parse(TargetText.text.ToString());
+        int reward = int.Parse(TargetText.text);
         // Money is added up front, before any animation, and TargetText must parse as an integer.
         Main.Sington().GetUserData().money += reward;
         if (cashAnimText != null)
@@ -126,7 +126,7 @@ public class RewardResponses : MonoBehaviour
                 //每日狂赚播放出结算2倍的表现
                 if (TargetTotalText != null)
                 {
-                    int target = int.Parse(TargetTotalText.text.ToString());
+                    int target = int.Parse(TargetTotalText.text);
                     // The total grows by reward * pesent. For example, a total of 1000 with reward
                     // 150 and pesent 1 ends at 1150.
                     StartCoroutine(DoAnim(TargetTotalText, target, (int)(target + reward * pesent), 1, delegate
@@ -181,7 +181,7 @@ public class RewardResponses : MonoBehaviour
                 MasterAudio.PlaySound("Buy");
                 if (TargetText != null)
                 {
-                    int target = int.Parse(TargetText.text.ToString());
+                    int target = int.Parse(TargetText.text);
                     MasterAudio.PlaySound("GetReward");
 
                     StartCoroutine(DoAnim(TargetText, target, target + reward, 1, delegate
@@ -197,7 +197,7 @@ public class RewardResponses : MonoBehaviour
                 //每日狂赚播放出结算2倍的表现
                 if (TargetTotalText != null)
                 {
-                    int target = int.Parse(TargetTotalText.text.ToString());
+                    int target = int.Parse(TargetTotalText.text);
                     StartCoroutine(DoAnim(TargetTotalText, target, target + reward, 1, delegate
                     {
                         DOVirtual.DelayedCall(0.1f, delegate

@@ -32,7 +32,7 @@ public class RewardResponsesForwin : MonoBehaviour
     {
         // The shown value is read before the count-up, so the text must hold a plain integer or
         // Parse throws.
-        int reward = int.Parse(timeText.text.ToString());
+        int reward = int.Parse(timeText.text);
         Main.Sington().GetUserData().money += count;
         if (FlyText != null)
         {
@@ -61,7 +61,7 @@ public class RewardResponsesForwin : MonoBehaviour
                     StartCoroutine(DoAnim(timeText, reward, reward+count, 1f, () => { TimeManager.scale = _timeScale; }));
                     // This second count runs the same 1 second and also deactivates this object
                     // when done.
-                    StartCoroutine(DoAnim(totalText, int.Parse(totalText.text.ToString()), int.Parse(totalText.text.ToString()) + count, 1f, () => { TimeManager.scale = _timeScale; gameObject.SetActive(false); }));
+                    StartCoroutine(DoAnim(totalText, int.Parse(totalText.text), int.Parse(totalText.text) + count, 1f, () => { TimeManager.scale = _timeScale; gameObject.SetActive(false); }));
                 }
             }
             ).OnComplete(()=> { gameObject.transform.localScale = Vector3.zero; });
@@ -70,7 +70,7 @@ public class RewardResponsesForwin : MonoBehaviour
 
     public void CoinRewardWithAnim(float pesent = 1)
     {
-        int timecount = int.Parse(timeText.text.ToString());
+        int timecount = int.Parse(timeText.text);
         // Money grows by timecount alone, whatever pesent is.
         Main.Sington().GetUserData().money += timecount;
         if (FlyText != null)
@@ -92,7 +92,7 @@ public class RewardResponsesForwin : MonoBehaviour
             TimeManager.scale = 1f;
             // With timecount 50 and pesent 1, the text counts from 50 up to 100.
             StartCoroutine(DoAnim(timeText, timecount, (int)(timecount + timecount * pesent), 1f,()=> { TimeManager.scale = _timeScale; }));
-            StartCoroutine(DoAnim(totalText, int.Parse(totalText.text.ToString()), (int)(int.Parse(totalText.text.ToString()) + timecount*pesent), 1f, () => { TimeManager.scale = _timeScale; gameObject.SetActive(false); }));
+            StartCoroutine(DoAnim(totalText, int.Parse(totalText.text), (int)(int.Parse(totalText.text) + timecount*pesent), 1f, () => { TimeManager.scale = _timeScale; gameObject.SetActive(false); }));
         }
     }
     public void hideAniMoney()
@@ -106,10 +106,10 @@ public class RewardResponsesForwin : MonoBehaviour
     /// <param name="from">数字起始数</param>
     /// <param name="to">数字目标值</param>
     /// <param name="time">动画时间（秒）</param>
-    public System.Collections.IEnumerator DoAnim(Text numberText, int from, int to, float time = 2, System.Action callback = null)
+    public IEnumerator DoAnim(Text numberText, int from, int to, float time = 2, System.Action callback = null)
     {
         float timer = 0;
-        int target = int.Parse(numberText.text.ToString());
+        int target = int.Parse(numberText.text);
         while (timer <= time)
         {
             Debug.Log("DoAnim");

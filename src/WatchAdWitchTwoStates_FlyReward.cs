@@ -7,8 +7,8 @@ public class WatchAdWitchTwoStates_FlyReward : ZallalinComponent
     /// Starts true so that a first poll reporting no ad still differs and triggers a refresh.
     /// </summary>
     public bool preAdStateFalg = true;
-    public UnityEngine.GameObject availableObject;
-    public UnityEngine.GameObject noAvailableObject;
+    public GameObject availableObject;
+    public GameObject noAvailableObject;
     [System.Serializable]
     public class WatchAdButton : UnityEvent
     {
@@ -36,9 +36,9 @@ public class WatchAdWitchTwoStates_FlyReward : ZallalinComponent
     public void SetAdState()
     {
         if (availableObject != null)
-            availableObject.gameObject.SetActive(adStateFlag);
+            availableObject.SetActive(adStateFlag);
         if (noAvailableObject != null)
-            noAvailableObject.gameObject.SetActive(!adStateFlag);
+            noAvailableObject.SetActive(!adStateFlag);
         // Recording the applied state is what stops SetAdState running again every frame.
         preAdStateFalg = adStateFlag;
     }
