@@ -1019,10 +1019,9 @@ public class CarParkGameRule : MonoBehaviour {
     public float add_time = 10;
     public void AddTime(NotificationCenter.Notification note)
     {
-            var temp = time + add_time;
             // Added time is capped at MaxTime. In editor levels MaxTime is never set, so it stays
             // at its serialized value.
-            if (temp >= MaxTime)
+            if (time + add_time >= MaxTime)
             {
                 time = MaxTime;
             }
@@ -1034,8 +1033,7 @@ public class CarParkGameRule : MonoBehaviour {
     {
         // pesent is a fraction of MaxTime: 0.25 with a MaxTime of 120 adds 30 seconds, up to the
         // cap.
-        var temp = time + MaxTime * pesent;
-        if (temp >= MaxTime)
+        if (time + MaxTime * pesent >= MaxTime)
         {
             time = MaxTime;
         }

@@ -10,19 +10,16 @@ public class DailyBonusExample : MonoBehaviour
 
     public void OnOpen()
     {
-        GameObject t_Daylyobj = Instantiate(Resources.Load("DailyBonusCanvas")) as GameObject;
+        Instantiate(Resources.Load("DailyBonusCanvas"));
     }
 
     public void OneDayLater()
     {
-        DateTime time = DateTime.Now;
         //覆盖掉日期为之前的某一天
-        DateTime latStart;
         // Each call writes yesterday (today less d) into NowDay and clears HasGotReward, so the next
         // CheckIsNewDay sees the next day of the streak.
-        latStart = time.AddDays(-d);
         PlayerPrefs.SetInt("HasGotReward", 0);
-        PlayerPrefs.SetInt("NowDay", latStart.DayOfYear);
+        PlayerPrefs.SetInt("NowDay", DateTime.Now.AddDays(-d).DayOfYear);
         Debug.Log("OneDayLater");
     }
 }

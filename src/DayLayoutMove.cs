@@ -61,8 +61,6 @@ public class DayLayoutMove : MonoBehaviour
 
     public bool doFresh()
     {
-        int today = PlayerPrefs.GetInt(dailyBonusControl.DayNumber);
-
         if (dailyBonusControl.dayList.Count <= showNumber)
         {
             return false;

@@ -13,8 +13,7 @@ public class FirstPurchaseCheckButton : MonoBehaviour
     }
     public bool CheckButtonState()
     {
-        var state = false;
-        state = FirstPurchaseSingleton.instance.CheckButtonState();
+        var state = FirstPurchaseSingleton.instance.CheckButtonState();
         gameObject.SetActive(state);
         return state;
     }

@@ -56,8 +56,7 @@ public class FirstPurchaseItem : ZallalinComponent
     /// </summary>
     public override void BuySucceeded()
     {
-        string msg = this.gameObject.name + "-> purchased _> Removead : " + removeAds;
-        Debug.Log(msg);
+        Debug.Log(this.gameObject.name + "-> purchased _> Removead : " + removeAds);
         // The order is animation setup, then the reward grant, then the state check, so the check
         // reads the unlock the reward just set.
         if (ItemAniamtionInitEvenet != null)

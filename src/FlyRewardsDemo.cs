@@ -73,8 +73,7 @@ public class FlyRewardsDemo : MonoBehaviour {
         GetComponent<FlyRewardControl>().dialogPanel_FlyReward.ShowInfo("You got <color=green>"+count+"</color> coins.", delegate () {
             //播放动画
             FlyRewards.PlayRewardAnim(count,moneyRewardText, moneyRewarAnim, delegate() {
-                UserData user_userdata = Main.Sington().GetUserData();
-                user_userdata.money += count;
+                Main.Sington().GetUserData().money += count;
                 MasterAudio.PlaySound("buy");
             });
         }, true, null, null, null);

@@ -171,7 +171,7 @@ public class Garage : ZallalinComponent
         // actually created.
         if (WidgetManager.Instance.nowStackSize == 0)
         {
-            GameObject go = (GameObject)Instantiate(Resources.Load("Garege_Tip1"));
+            Instantiate(Resources.Load("Garege_Tip1"));
             PlayerPrefs.SetInt("ShowGarageTip1", PlayerPrefs.GetInt("ShowGarageTip1", 0) + 1);
 
         }
