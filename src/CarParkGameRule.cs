@@ -127,13 +127,13 @@ public class CarParkGameRule : MonoBehaviour {
             time = 1;
         }
 
-        GameObject targetTransform = null;
+        GameObject startPoint = null;
         if (targetStartPoint != null)
         {
-            targetTransform = targetStartPoint.gameObject;
+            startPoint = targetStartPoint.gameObject;
         }
         else
-            targetTransform = GameObject.Find("CarStartPoint");
+            startPoint = GameObject.Find("CarStartPoint");
 
 
         GameObject userCarobj = (GameObject)Instantiate(Resources.Load("Bus/" + Main.Sington().GetUserData().nowcar));
@@ -142,10 +142,10 @@ public class CarParkGameRule : MonoBehaviour {
             userCarobj.SetActive(true);
         }
 
-        if (targetTransform != null)
+        if (startPoint != null)
         {
-            userCarobj.transform.position = targetTransform.transform.position;
-            userCarobj.transform.rotation = targetTransform.transform.rotation;
+            userCarobj.transform.position = startPoint.transform.position;
+            userCarobj.transform.rotation = startPoint.transform.rotation;
         }
         else
         {
@@ -159,7 +159,7 @@ public class CarParkGameRule : MonoBehaviour {
         motorDriverFirstView = userCarobj.GetComponentInChildren<MotorDriverFirstView>();
         followCamera.target = userCarobj.transform.FindChild("CameraTarget");
 
-        Destroy(targetTransform);
+        Destroy(startPoint);
 
         missionCount = GameObject.FindGameObjectsWithTag("MissionPoint").Length;
 
@@ -227,11 +227,11 @@ public class CarParkGameRule : MonoBehaviour {
 
     public string GetTimeString(float mtime)
     {
-        int mint = (int)(mtime / 60f);
+        int minutes = (int)(mtime / 60f);
         // Whole minutes and leftover seconds, both truncated: 125.7 gives "02:05". Negative input
         // gives negative parts.
-        int mseal = (int)(mtime - (mint * 60));
-        return mint.ToString("00") + ":" + mseal.ToString("00");
+        int seconds = (int)(mtime - (minutes * 60));
+        return minutes.ToString("00") + ":" + seconds.ToString("00");
     }
 
     public void SetStartPoint( NotificationCenter.Notification note)

@@ -49,11 +49,11 @@ public class DancePeople : MonoBehaviour
 		if (walkToTarget) {
 			// Reads the yaw toward the target by setting forward, then restores the old rotation
 			// so the turn is capped at 300 degrees per second.
-			Quaternion qB = transform.rotation;
+			Quaternion oldRotation = transform.rotation;
 			transform.forward = walkPoints [nowPoint].position - transform.position;
-			Vector3 vB = new Vector3 (0, transform.eulerAngles.y, 0);
-			transform.rotation = qB;
-			transform.rotation = Quaternion.RotateTowards (transform.rotation, Quaternion.Euler (vB), 300 * Time.deltaTime);
+			Vector3 targetAngles = new Vector3 (0, transform.eulerAngles.y, 0);
+			transform.rotation = oldRotation;
+			transform.rotation = Quaternion.RotateTowards (transform.rotation, Quaternion.Euler (targetAngles), 300 * Time.deltaTime);
 			transform.Translate (0, 0, 1 * Time.deltaTime);
 			// The final leg also climbs half a unit per second, matching the uphill walk.
 			if (nowPoint == walkPoints.Length - 1) {

@@ -67,9 +67,9 @@ public class FirstPurchaseControl : MonoBehaviour
         List<string> keysScene = Main.Sington().GetKeysBySchema("SceneData");
         for (int i = 0; i < keysScene.Count; i++)
         {
-            GDESceneDataData car;
-            GDEDataManager.DataDictionary.TryGetCustom(keysScene[i], out car);
-            scenes.Add(car);
+            GDESceneDataData scene;
+            GDEDataManager.DataDictionary.TryGetCustom(keysScene[i], out scene);
+            scenes.Add(scene);
         }
     }
 
@@ -125,16 +125,16 @@ public class FirstPurchaseControl : MonoBehaviour
         }
         else
         {
-            List<GDECarData> cars2 = new List<GDECarData>();
+            List<GDECarData> cars = new List<GDECarData>();
             List<string> keys = Main.Sington().GetKeysBySchema("Car");
             for (int i = 0; i < keys.Count; i++)
             {
                 GDECarData car;
                 GDEDataManager.DataDictionary.TryGetCustom(keys[i], out car);
-                cars2.Add(car);
+                cars.Add(car);
             }
 
-            cars2[number].isunlcok = true;
+            cars[number].isunlcok = true;
         }
     }
 
@@ -145,9 +145,9 @@ public class FirstPurchaseControl : MonoBehaviour
         List<string> keys = Main.Sington().GetKeysBySchema("SceneData");
         for (int i = 0; i < keys.Count; i++)
         {
-            GDESceneDataData car;
-            GDEDataManager.DataDictionary.TryGetCustom(keys[i], out car);
-            scenes.Add(car);
+            GDESceneDataData scene;
+            GDEDataManager.DataDictionary.TryGetCustom(keys[i], out scene);
+            scenes.Add(scene);
         }
         scenes[number].isunlcok = true;
         // Posted after the flag is set, so listeners that refresh the page and scene list read the

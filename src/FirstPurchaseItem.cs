@@ -95,7 +95,7 @@ public class FirstPurchaseItem : ZallalinComponent
     /// <summary>
     /// 展示物品获取界面(无检查)
     /// </summary>
-    [ContextMenu("ShowItemAniamtorWithoutDelay")]
+    [ContextMenu("ShowItemAniamtorWithoutCheck")]
     public void ShowItemAniamtorWithoutCheck()
     {
         DOVirtual.DelayedCall(0.5f, delegate { ShowItemAniamtorWithoutDelay(); });
@@ -172,16 +172,16 @@ public class FirstPurchaseItem : ZallalinComponent
             return FindObjectOfType<Garage>().cars[number].isunlcok;
         else
         {
-            List<GDECarData> cars2 = new List<GDECarData>();
+            List<GDECarData> cars = new List<GDECarData>();
             List<string> keys = Main.Sington().GetKeysBySchema("Car");
             for (int i = 0; i < keys.Count; i++)
             {
                 GDECarData car;
                 GDEDataManager.DataDictionary.TryGetCustom(keys[i], out car);
-                cars2.Add(car);
+                cars.Add(car);
             }
 
-            return cars2[number].isunlcok;
+            return cars[number].isunlcok;
         }
     }
 
@@ -192,9 +192,9 @@ public class FirstPurchaseItem : ZallalinComponent
         List<string> keys = Main.Sington().GetKeysBySchema("SceneData");
         for (int i = 0; i < keys.Count; i++)
         {
-            GDESceneDataData car;
-            GDEDataManager.DataDictionary.TryGetCustom(keys[i], out car);
-            scenes.Add(car);
+            GDESceneDataData scene;
+            GDEDataManager.DataDictionary.TryGetCustom(keys[i], out scene);
+            scenes.Add(scene);
         }
         return scenes[number].isunlcok;
     }

@@ -47,14 +47,14 @@ public class FlyRewards: MonoBehaviour{
     public void GetRandomAction(){
         if (actionList.Length > 0)
         {
-            float WeightSum = UnityEngine.Random.Range(0f, defalutWeightSum);
+            float randomWeight = UnityEngine.Random.Range(0f, defalutWeightSum);
             float weightSum = 0f;
             for (int i = 0; i < actionList.Length; i++)
             {
                 weightSum += actionList[i].weight;
                 // The test is inclusive, so a roll equal to the full sum still selects the last
                 // entry.
-                if (weightSum >= WeightSum)
+                if (weightSum >= randomWeight)
                 {
                     ExecuteAction(actionList[i].action);
                     break;

@@ -14,10 +14,10 @@ public class RandomPeople : MonoBehaviour
 		if (CarParkGameRule.single.sknIndex == -1)
         {
             // The upper bound is exclusive, so the index always falls inside sps.
-            int a = Random.Range(0, sps.Count);
+            int skinIndex = Random.Range(0, sps.Count);
 
-            mat.SetTexture("_MainTex", sps[a]);
-            CarParkGameRule.single.sknIndex = a;
+            mat.SetTexture("_MainTex", sps[skinIndex]);
+            CarParkGameRule.single.sknIndex = skinIndex;
         }
         else
         {
