@@ -76,7 +76,7 @@ public class CarParkUICtrl : MonoBehaviour
 	public void ClosePause ()
 	{
         UITween.HideTween("Pause");
-		DG.Tweening.DOVirtual.DelayedCall (1f, () => {
+		DG.Tweening.DOVirtual.DelayedCall (hideMenuDuration, () => {
 
 			pause.SetActive (false);
 		}).SetId("ClosePause");
