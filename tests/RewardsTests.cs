@@ -12,6 +12,7 @@ public class RewardsTests
     static DailyBonusControl Daily() { return WidgetManager.Instance.GetWidget(WidgetName.DailyPanel).GetComponent<DailyBonusControl>(); }
     static CarParkGameRule Rule() { return Host.Find("CarParkGameRule").GetComponent<CarParkGameRule>(); }
     static int Today { get { return DateTime.Now.DayOfYear; } }
+    static int Yesterday { get { return DateTime.Now.AddDays(-1).DayOfYear; } }
 
     // Closes and reopens the daily panel (its Start not run yet) with today claimed on the stored day and streak given.
     static DailyBonusControl Reopen(int lastDay, int dayNumber)
@@ -40,7 +41,7 @@ public class RewardsTests
         Assert.Null(WidgetManager.Instance.GetWidget(WidgetName.DailyPanel));
         Host.Run("scene Cover\nwait 0.1");
         Assert.Null(WidgetManager.Instance.GetWidget(WidgetName.DailyPanel));
-        PlayerPrefs.SetInt("oldDailyDayNumber", Today - 1);
+        PlayerPrefs.SetInt("oldDailyDayNumber", Yesterday);
         Host.Run("scene Cover\nwait 0.1");
         Assert.NotNull(Host.Find("DailyPanel"));
         Assert.Equal(Today, PlayerPrefs.GetInt("oldDailyDayNumber"));
@@ -50,7 +51,7 @@ public class RewardsTests
     public void ClaimGivesTodaysCoinsAfterAnimationOnce()
     {
         Host.Setup();
-        Reopen(Today - 1, 2);
+        Reopen(Yesterday, 2);
         Host.Run("wait 0.1\nclick DailyClaimButton\nwait 1.1");
         Assert.Equal(1 + "|0|" + Today, PlayerPrefs.GetInt("HasGotReward") + "|" + PlayerPrefs.GetInt("HasGotADsReward") + "|" + PlayerPrefs.GetInt("NowDay"));
         Assert.Equal(1, Host.Find("Day4").GetComponent<AudioSource>().playCount);
