@@ -860,11 +860,11 @@ public class CarParkGameRule : MonoBehaviour {
             if (Main.Sington().GetNowLevelData(Main.Sington().GetUserData().nowlevel + 1) != null)
                 Main.Sington().GetNowLevelData(Main.Sington().GetUserData().nowlevel + 1).isunlcok = true;
 
-            uiCtrl.SetWinInfo(totalStars, (int)time * passagerGetOffAward, "x" + addStar + "    x" + Main.Sington().GetNowLevelData(level).money, "x" + (int)time + "    x" + passagerGetOffAward);
+            int timeBonus = (int)time * passagerGetOffAward;
+            uiCtrl.SetWinInfo(totalStars, timeBonus, "x" + addStar + "    x" + Main.Sington().GetNowLevelData(level).money, "x" + (int)time + "    x" + passagerGetOffAward);
 
-            // The payout is the total the win screen shows: the star bonus plus (int)time times
-            // passagerGetOffAward.
-            Main.Sington().GetUserData().money += totalStars + (int)time * passagerGetOffAward;
+            // The payout is the total the win screen shows: the star bonus plus the time bonus.
+            Main.Sington().GetUserData().money += totalStars + timeBonus;
             DOVirtual.DelayedCall(timeOffset, () =>
           {
               UITween.ShowTween("winOver");
